@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LibraryController : MonoBehaviour
+{
+    public static List<string> gallery = new List<string>();
+    public static List<string> galleryCap = new List<string>();
+
+    public Transform Content;
+    public RectTransform contentPanel;
+    public GameObject ImagePrefab;
+    public GameObject ScrollerSnapREct;
+    public Text Captia;
+    public GameObject BackPanel;
+    public Text ImageCount;
+    public GameObject loader;
+    public GameObject LearnMoreButton;
+    public FullScreenImageController fullScreenImageController;
+    private int counter;
+
+    public List<GameObject> childs = new List<GameObject>();
+    void OnEnable()
+    {
+        childs.Clear();
+        for (int i = 0; i < gallery.Count; i++)
+        {
+            GameObject myImagePrefab = Instantiate(ImagePrefab, ImagePrefab.transform.position, Quaternion.identity) as GameObject;
+            myImagePrefab.transform.SetParent(Content);
+            myImagePrefab.transform.localScale = new Vector3(1, 1, 1);
+            Debug.Log("On Enable: "+gallery[i]);
+            myImagePrefab.GetComponent<ImageItem>().ShowImage(gallery[i]);
+            childs.Add(myImagePrefab);
+        }
+    }
+
+    void OnDisable()
+    {
+        ImageItem.isImageLoaded = false;
+        Vector3 v3 = new Vector3(0, 0, 0);
+        ImagePrefab.transform.localPosition = v3;
+        ImagePrefab.SetActive(true);
+        for (int i = 0; i < childs.Count; i++)
+        {
+            Destroy(childs[i]);
+        }
+        galleryCap.Clear();
+        Captia.text = " ";
+        loader.SetActive(true);
+    }
+
+    // Update is called once per frame
+    void Update () {
+        if (fullScreenImageController.isWebsite)
+        {
+            LearnMoreButton.SetActive(true);
+        }
+        else
+        {
+            LearnMoreButton.SetActive(false);
+        }
+
+        if(ScrollSnapRect.pageNumber>0)
+        {
+            if (galleryCap.Count > 0)
+                Captia.text = galleryCap[ScrollSnapRect.pageNumber-1];
+            
+        }
+        ImageCount.text = ScrollSnapRect.pageNumber + " of " + gallery.Count;
+    }
+
+
+    public void HidePannel()
+    {
+        if (BackPanel.activeSelf)
+        {
+            BackPanel.SetActive(false);
+        }
+        else
+        {
+            BackPanel.SetActive(true);
+        }
+    }
+}
