@@ -7,6 +7,7 @@
 using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
+using UnityEngine.Video;
 
 public class FadeSystem : MonoBehaviour
 {

@@ -7,4 +7,6 @@ public class LocalModelsController : MonoBehaviour
     public GameObject LorraLix;
     public GameObject George;
     public GameObject Fireworks;
+    public GameObject BoomChikaPop;
+    public GameObject EvbeLor;
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Constants = UnitySampleAssets.Utility.Constants;
 
 public class TrackablesController : MonoBehaviour {
 

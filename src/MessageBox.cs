@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MessageBox : MonoBehaviour
+{
+    public GameObject toast;
+
+    public static void PumpMessage(string message, bool isError)
+    {
+        MessageBox messageBox = FindObjectOfType<MessageBox>();
+        if (!messageBox)
+        {
+            Debug.LogError("No message box for: " + message);
+            return;
+        }
+
+        GameObject toast = messageBox.toast;
+        UIFadeComponentData colors = toast.GetComponent<UIFade>().component;
+
+        Text text = toast.GetComponentInChildren<Text>();
+        text.text = message;
+        Color textColor = text.color;
+        textColor.a = 1f;
+        text.color = textColor;
+
+        toast.SetActive(false);
+        toast.SetActive(true);
+        toast.GetComponent<Image>().color = isError ? colors.errorColor : colors.successColor;
+    }
+}
