@@ -67,10 +67,10 @@ namespace Host
                 {
                     case Renderer r when r.enabled:
                         Material m = r.sharedMaterial;
-                        parts.Add("mesh" + (m == null ? "" : (m.name != "" ? " " + m.name.Replace(" (Instance)", "") : "") + (m.mainTexture != null ? " texture " + Size(m.mainTexture) : "") + (m.color.a < 1f ? " alpha " + F(m.color.a) : "")));
+                        parts.Add("mesh" + (m == null ? "" : (m.name != "" ? " " + m.name.Replace(" (Instance)", "") : "") + (m.mainTexture != null ? " texture " + Size(m.mainTexture) : "") + (m.color.a < 1f ? " alpha " + F(m.color.a) : "")) + Place(go.transform));
                         break;
                     case Image image when image.enabled:
-                        parts.Add("image" + (image.sprite != null ? " " + image.sprite.name + " " + F(image.sprite.rect.width) + "x" + F(image.sprite.rect.height) : "") + (image.fillAmount < 1f ? " fill " + F(image.fillAmount) : "") + Tint(image.color));
+                        parts.Add("image" + (image.sprite != null ? (image.sprite.name != "" ? " " + image.sprite.name : "") + " " + F(image.sprite.rect.width) + "x" + F(image.sprite.rect.height) : "") + (image.fillAmount < 1f ? " fill " + F(image.fillAmount) : "") + Tint(image.color));
                         break;
                     case RawImage raw when raw.enabled:
                         parts.Add("texture " + Size(raw.texture) + (raw.color.a < 1f ? " alpha " + F(raw.color.a) : ""));
@@ -91,10 +91,10 @@ namespace Host
                         parts.Add("dropdown " + (dropdown.value < dropdown.options.Count ? dropdown.options[dropdown.value].text : dropdown.value.ToString()));
                         break;
                     case ScrollRect scroll:
-                        parts.Add("scroll " + F(scroll.normalizedPosition.x) + "," + F(scroll.normalizedPosition.y));
+                        parts.Add("scroll " + F(scroll.normalizedPosition.x) + "," + F(scroll.normalizedPosition.y) + " " + scroll.movementType.ToString().ToLowerInvariant());
                         break;
                     case AudioSource source when source.enabled && source.isPlaying && source.clip != null:
-                        parts.Add("sound " + source.clip.name + " playing " + F(source.time) + "/" + F(source.clip.length) + " s" + (source.volume < 1f ? " volume " + F(source.volume) : ""));
+                        parts.Add("sound " + (source.clip.name != "" ? source.clip.name + " " : "") + "playing " + F(source.time) + "/" + F(source.clip.length) + " s" + (source.volume < 1f ? " volume " + F(source.volume) : ""));
                         break;
                     case VideoPlayer video when video.enabled && !string.IsNullOrEmpty(video.url):
                         parts.Add("video " + video.url + (video.isPlaying ? " playing " + F((float)video.time) + " s" : video.isPrepared ? " paused" : " preparing"));
@@ -103,6 +103,15 @@ namespace Host
             }
             return parts;
         }
+
+        static string Place(Transform t)
+        {
+            string place = t.localPosition != Vector3.zero ? " at " + V(t.localPosition) : "";
+            place += t.localEulerAngles != Vector3.zero ? " turned " + V(t.localEulerAngles) : "";
+            return place + (t.localScale != Vector3.one ? " scaled " + V(t.localScale) : "");
+        }
+
+        static string V(Vector3 v) { return "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")"; }
 
         static string Hex(float channel) { return Mathf.RoundToInt(Mathf.Clamp01(channel) * 255f).ToString("X2"); }
 

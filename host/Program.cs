@@ -15,16 +15,18 @@ namespace Host
 {
     public class Settings
     {
-        public string DataFolder = Path.Combine(Environment.CurrentDirectory, "appdata");
+        public string DataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "arviewer");
         public string DataPath = Path.Combine(AppContext.BaseDirectory, "Data");
         public string TargetsFolder;
         public string ProductName = "AR Viewer";
         public string Version = "1.0.0";
         public string Identifier = "com.example.arviewer";
         public string DeviceModel = "Phone";
-        public string Product;
+        public string Product = "Product";
+        public bool ProductLogs;
         public string Stage = "Production";
         public string Layout = "structured";
+        public bool Bundles, Observer, Heritage;
         public Dictionary<string, string> HostMap = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
             ["www.shopportal.example"] = "127.0.0.1:8085",
@@ -36,7 +38,8 @@ namespace Host
             new[] { "--data", "APP_DATA" }, new[] { "--datapath", "APP_DATAPATH" }, new[] { "--targets", "APP_TARGETS" },
             new[] { "--name", "APP_NAME" }, new[] { "--version", "APP_VERSION" }, new[] { "--id", "APP_ID" },
             new[] { "--device", "APP_DEVICE" }, new[] { "--product", "APP_PRODUCT" }, new[] { "--stage", "APP_STAGE" },
-            new[] { "--layout", "APP_LAYOUT" }, new[] { "--map", "APP_MAP" }
+            new[] { "--layout", "APP_LAYOUT" }, new[] { "--bundles", "APP_BUNDLES" }, new[] { "--observer", "APP_OBSERVER" }, new[] { "--heritage", "APP_HERITAGE" },
+            new[] { "--map", "APP_MAP" }
         };
 
         public static Settings Parse(string[] args, out string scene)
@@ -70,11 +73,16 @@ namespace Host
                 case "--version": Version = value; break;
                 case "--id": Identifier = value; break;
                 case "--device": DeviceModel = value; break;
-                case "--product": Product = value; break;
+                case "--product": Product = value; ProductLogs = true; break;
                 case "--stage": Stage = value; break;
                 case "--layout": Layout = value; break;
+                case "--bundles": Bundles = value == "on"; break;
+                case "--observer": Observer = value == "on"; break;
+                case "--heritage": Heritage = value == "on"; break;
                 case "--map":
                     string[] pair = value.Split('=');
+                    if (pair.Length != 2)
+                        throw new ArgumentException("--map needs HOST=ADDRESS:PORT, not " + value);
                     HostMap[pair[0].Trim()] = pair[1].Trim();
                     break;
             }
@@ -110,21 +118,7 @@ namespace Host
             Engine.Reset();
             Debug.Log("Device model " + SystemInfo.deviceModel + ": " + DeviceInfo.GetiPhone());
             SceneManager.LoadScene(scene);
-            if (Settings.Product != null)
-                ApplyProduct();
             Engine.RunFrame();
-        }
-
-        static void ApplyProduct()
-        {
-            ProductManager pm = UnityEngine.Object.FindObjectOfType<ProductManager>();
-            if (pm == null)
-                return;
-            pm.isStructured = !Settings.Layout.Equals("labelled", StringComparison.OrdinalIgnoreCase);
-            pm.buildStage = Settings.Stage.Equals("Development", StringComparison.OrdinalIgnoreCase) ? BuildStage.Development : BuildStage.Production;
-            pm.ouputLogs = true;
-            Debug.Log("Product sheets: " + string.Join(", ", pm.GetProjectNames() ?? new string[0]));
-            pm.Apply(pm.GetProductDescription(Settings.Product));
         }
 
         public static string Run(string line)
@@ -171,7 +165,7 @@ namespace Host
                 case "tap": InFrame(a[0], go => Touch(go)); break;
                 case "click": InFrame(a[0], Click); break;
                 case "set": InFrame(a[0], go => SetValue(go, Rest(line, 2))); break;
-                case "send": InFrame(a[0], go => go.SendMessage(a[1], a.Length > 2 ? Rest(line, 3) : null), true); break;
+                case "send": InFrame(a[0], go => go.SendMessage(a[1], a.Length > 2 ? Rest(line, 3) : null)); break;
                 case "touches": Input.SetTouchCount(int.Parse(a[0])); Engine.RunFrame(); break;
                 case "mouse":
                     if (a[0] != "down" && a[0] != "move" && a[0] != "up")
@@ -188,7 +182,7 @@ namespace Host
             }
         }
 
-        static void InFrame(string path, Action<GameObject> action, bool inactiveToo = false)
+        static void InFrame(string path, Action<GameObject> action)
         {
             GameObject go = Find(path);
             if (go == null)
@@ -196,18 +190,19 @@ namespace Host
                 Say("Error: no object at " + path);
                 return;
             }
-            if (!go.activeInHierarchy && !inactiveToo)
+            if (!go.activeInHierarchy)
             {
                 Say("Error: " + path + " is not active");
                 return;
             }
-            Action once = null;
-            once = () =>
+            if (!InputEvents.live)
             {
-                Engine.FrameStarted -= once;
-                action(go);
-            };
-            Engine.FrameStarted += once;
+                GameObject events = new GameObject("EventSystem");
+                UnityEngine.Object.DontDestroyOnLoad(events);
+                InputEvents.live = events.AddComponent<InputEvents>();
+                InputEvents.pending.Clear();
+            }
+            InputEvents.pending.Enqueue(() => action(go));
             Engine.RunFrame();
         }
 
@@ -292,6 +287,18 @@ namespace Host
         }
     }
 
+    class InputEvents : MonoBehaviour
+    {
+        internal static InputEvents live;
+        internal static readonly Queue<Action> pending = new Queue<Action>();
+
+        void Update()
+        {
+            while (pending.Count > 0)
+                pending.Dequeue()();
+        }
+    }
+
     static class Program
     {
         static int Main(string[] args)
@@ -304,7 +311,7 @@ namespace Host
             catch (ArgumentException e)
             {
                 Console.Error.WriteLine(e.Message);
-                Console.Error.WriteLine("Usage: host [Scene] [--data DIR] [--datapath DIR] [--targets DIR] [--name N] [--version X.Y.Z] [--id ID] [--device MODEL] [--product SHEET] [--stage Production|Development] [--layout structured|labelled] [--map HOST=127.0.0.1:PORT]...");
+                Console.Error.WriteLine("Usage: host [Scene] [--data DIR] [--datapath DIR] [--targets DIR] [--name N] [--version X.Y.Z] [--id ID] [--device MODEL] [--product SHEET] [--stage Production|Development] [--layout structured|labelled] [--bundles on|off] [--observer on|off] [--heritage on|off] [--map HOST=127.0.0.1:PORT]...");
                 return 2;
             }
             Host.Start(scene);

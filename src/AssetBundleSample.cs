@@ -63,7 +63,7 @@ public class AssetBundleSample : GenericSingletonClass<AssetBundleSample>
 		GameObject model = bundle.LoadAsset<GameObject>(modelName);
 		if (!model)
 		{
-			Debug.LogError("Model " + modelName + " is not in the bundle.");
+			Debug.Log("Model " + modelName + " is not in the bundle.");
 			yield break;
 		}
 

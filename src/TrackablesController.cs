@@ -142,7 +142,7 @@ public class TrackablesController : MonoBehaviour {
                 EnableImageFullScreen(response);
                 break;
             case "3d":
-                if (response.model.Equals("valentine"))
+                if (response.model == "valentine")
                 {
                 }
                 else if(AssetBundleSample.Instance.isEnabled)
@@ -843,237 +843,237 @@ public class TrackablesController : MonoBehaviour {
     {
 
         bool modelFound = true;
-        if (response.model.Equals("olf"))
+        if (response.model == "olf")
         {
             if (threeDModelsController.Olaf != null)
             {
                 threeDModelsController.Olaf.SetActive(true);
             }
         }
-        else if (response.model.Equals("spoon"))
+        else if (response.model == "spoon")
         {
             if (threeDModelsController.Spoon != null)
             {
                 threeDModelsController.Spoon.SetActive(true);
             }
         }
-        else if (response.model.Equals("lumispa"))
+        else if (response.model == "lumispa")
         {
             if (threeDModelsController.Lumispa != null)
             {
                 threeDModelsController.Lumispa.SetActive(true);
             }
         }
-        else if (response.model.Equals("globe"))
+        else if (response.model == "globe")
         {
             if (threeDModelsController.Globe != null)
             {
                 threeDModelsController.Globe.SetActive(true);
             }
         }
-        else if (response.model.Equals("lybrnth"))
+        else if (response.model == "lybrnth")
         {
             if (threeDModelsController.Lybrnth != null)
             {
                 threeDModelsController.Lybrnth.SetActive(true);
             }
         }
-        else if (response.model.Equals("pol"))
+        else if (response.model == "pol")
         {
             if (threeDModelsController.pol != null)
             {
                 threeDModelsController.pol.SetActive(true);
             }
         }
-        else if (response.model.Equals("Leprechaun"))
+        else if (response.model == "Leprechaun")
         {
             if (threeDModelsController.leprechaun != null)
             {
                 threeDModelsController.leprechaun.SetActive(true);
             }
         }
-        else if (response.model.Equals("george"))
+        else if (response.model == "george")
         {
             if (threeDModelsController.George != null)
             {
                 threeDModelsController.George.SetActive(true);
             }
         }
-        else if (response.model.Equals("core"))
+        else if (response.model == "core")
         {
             if (threeDModelsController.core != null)
             {
                 threeDModelsController.core.SetActive(true);
             }
         }
-        else if (response.model.Equals("v3"))
+        else if (response.model == "v3")
         {
             if (threeDModelsController.V3 != null)
             {
                 threeDModelsController.V3.SetActive(true);
             }
         }
-        else if (response.model.Equals("vslim1"))
+        else if (response.model == "vslim1")
         {
             if (threeDModelsController.vslim1 != null)
             {
                 threeDModelsController.vslim1.SetActive(true);
             }
         }
-        else if (response.model.Equals("vslim2"))
+        else if (response.model == "vslim2")
         {
             if (threeDModelsController.vslim2 != null)
             {
                 threeDModelsController.vslim2.SetActive(true);
             }
-        }else if (response.model.Equals("zombi"))
+        }else if (response.model == "zombi")
         {
             if (threeDModelsController.zombi != null)
             {
                 threeDModelsController.zombi.SetActive(true);
             }
         }
-        else if (response.model.Equals("car"))
+        else if (response.model == "car")
         {
             if (threeDModelsController.car != null)
             {
                 threeDModelsController.car.SetActive(true);
             }
         }
-        else if (response.model.Equals("firework"))
+        else if (response.model == "firework")
         {
             if (threeDModelsController.Firework != null)
             {
                 threeDModelsController.Firework.SetActive(true);
             }
         }
-        else if (response.model.Equals("starWar"))
+        else if (response.model == "starWar")
         {
             if (threeDModelsController.starWar != null)
             {
                 threeDModelsController.starWar.SetActive(true);
             }
         }
-        else if (response.model.Equals("vslim1"))
+        else if (response.model == "vslim1")
         {
             if (threeDModelsController.vslim1 != null)
             {
                 threeDModelsController.vslim1.SetActive(true);
             }
         }
-        else if (response.model.Equals("vslim2"))
+        else if (response.model == "vslim2")
         {
             if (threeDModelsController.vslim2 != null)
             {
                 threeDModelsController.vslim2.SetActive(true);
             }
         }
-        else if (response.model.Equals("zombi"))
+        else if (response.model == "zombi")
         {
             if (threeDModelsController.zombi != null)
             {
                 threeDModelsController.zombi.SetActive(true);
             }
         }
-        else if (response.model.Equals("car"))
+        else if (response.model == "car")
         {
             if (threeDModelsController.car != null)
             {
                 threeDModelsController.car.SetActive(true);
             }
         }
-        else if (response.model.Equals("firework"))
+        else if (response.model == "firework")
         {
             if (threeDModelsController.Firework != null)
             {
                 threeDModelsController.Firework.SetActive(true);
             }
         }
-        else if (response.model.Equals("starWar"))
+        else if (response.model == "starWar")
         {
             if (threeDModelsController.starWar != null)
             {
                 threeDModelsController.starWar.SetActive(true);
             }
         }
-        else if (response.model.Equals("lookin"))
+        else if (response.model == "lookin")
         {
             if (threeDModelsController.insideView != null)
             {
                 threeDModelsController.insideView.SetActive(true);
             }
         }
-        else if (response.model.Equals("lookout"))
+        else if (response.model == "lookout")
         {
             if (threeDModelsController.outsideView != null)
             {
                 threeDModelsController.outsideView.SetActive(true);
             }
         }
-        else if (response.model.Equals("molecular"))
+        else if (response.model == "molecular")
         {
             if (threeDModelsController.molecular != null)
             {
                 threeDModelsController.molecular.SetActive(true);
             }
         }
-        else if (response.model.Equals("eternalbox"))
+        else if (response.model == "eternalbox")
         {
             if (threeDModelsController.eternal_box != null)
             {
                 threeDModelsController.eternal_box.SetActive(true);
             }
         }
-        else if (response.model.Equals("eternalpacket"))
+        else if (response.model == "eternalpacket")
         {
             if (threeDModelsController.eternal_packet != null)
             {
                 threeDModelsController.eternal_packet.SetActive(true);
             }
         }
-        else if (response.model.Equals("neurobox"))
+        else if (response.model == "neurobox")
         {
             if (threeDModelsController.neuro_box != null)
             {
                 threeDModelsController.neuro_box.SetActive(true);
             }
         }
-        else if (response.model.Equals("vtoxbox"))
+        else if (response.model == "vtoxbox")
         {
             if (threeDModelsController.vtox_box != null)
             {
                 threeDModelsController.vtox_box.SetActive(true);
             }
         }
-        else if (response.model.Equals("renewbottle"))
+        else if (response.model == "renewbottle")
         {
             if (threeDModelsController.renew_bottle != null)
             {
                 threeDModelsController.renew_bottle.SetActive(true);
             }
         }
-        else if (response.model.Equals("sleepbottle"))
+        else if (response.model == "sleepbottle")
         {
             if (threeDModelsController.sleep_bottle != null)
             {
                 threeDModelsController.sleep_bottle.SetActive(true);
             }
         }
-        else if (response.model.Equals("streetModel"))
+        else if (response.model == "streetModel")
         {
             if (threeDModelsController.streetModel != null)
             {
                 threeDModelsController.streetModel.SetActive(true);
             }
         }
-        else if (response.model.Equals("iphonex"))
+        else if (response.model == "iphonex")
         {
             if (threeDModelsController.iPhoneX != null)
             {
                 threeDModelsController.iPhoneX.SetActive(true);
             }
         }
-        else if (response.model.Equals("pumpkin"))
+        else if (response.model == "pumpkin")
         {
             if (threeDModelsController.halloween)
             {
@@ -1090,7 +1090,7 @@ public class TrackablesController : MonoBehaviour {
                 threeDModelsController.halloween.SetActive(true);
             }
         }
-        else if (response.model.Equals("turkey"))
+        else if (response.model == "turkey")
         {
             if (threeDModelsController.turkey)
             {
@@ -1110,21 +1110,21 @@ public class TrackablesController : MonoBehaviour {
                 threeDModelsController.turkey.SetActive(true);
             }
         }
-        else if (response.model.Equals("plant"))
+        else if (response.model == "plant")
         {
             if (threeDModelsController.plant != null)
             {
                 threeDModelsController.plant.SetActive(true);
             }
         }
-        else if (response.model.Equals("valentine"))
+        else if (response.model == "valentine")
         {
             if (threeDModelsController.Valentine != null)
             {
                 threeDModelsController.Valentine.SetActive(true);
             }
         }
-        else if (response.model.Contains("dynamic") || response.model.Equals("valentine"))
+        else if (response.model?.Contains("dynamic") == true || response.model == "valentine")
         {
             if (threeDModelsController.dynamic)
             {

@@ -28,6 +28,8 @@ namespace Host
             DefaultTrackableEventHandler trackableHandler = Add<DefaultTrackableEventHandler>(target);
             TrackablesController tc = Add<TrackablesController>(Make("TrackablesController", null));
             trackableHandler.trackablesController = tc;
+            tc.IsObserverInteractive = Host.Settings.Observer;
+            tc.IsHeritageAR = Host.Settings.Heritage;
             app.SimpleCloudHandlerScript = cloudHandler;
             app.TrackablesEventController = tc;
             app.DefaultEventTrackableHandler = trackableHandler;
@@ -46,11 +48,8 @@ namespace Host
             Button portuguese = Btn("Portuguese", languages.transform, () => translation.PlayPortuguese(), "Português");
             foreach (Button b in new[] { english, spanish, french, japanese, portuguese })
                 b.gameObject.SetActive(false);
-            tc.audioController = AudioContent("Audio", t, canvas, english, spanish);
-            tc.translationController = translation = AudioContent("Translation", t, canvas, english, spanish);
-            translation.french = french;
-            translation.japanese = japanese;
-            translation.portuguese = portuguese;
+            tc.audioController = AudioContent("Audio", t, canvas, english, spanish, french, japanese, portuguese);
+            tc.translationController = translation = AudioContent("Translation", t, canvas, english, spanish, french, japanese, portuguese);
             languages.transform.SetParent(translation.transform, false);
 
             ImageController image = Add<ImageController>(Model("Image", t, typeof(AspectRatioController), typeof(RotationController)));
@@ -76,6 +75,7 @@ namespace Host
             fade.videoPlayer = player;
             fade.audioPlayer = video.GetComponent<AudioSource>();
             fade.fadeSpeed = 2f;
+            video.GetComponent<FadeSystem>().component = fade;
             GameObject websiteButton = WebsiteButton("VideoWebsiteButton", canvas);
             GameObject websiteObserver = WebsiteButton("VideoWebsiteButtonObserver", canvas);
             Add<WebsiteButton>(websiteButton).websiteButtonObserver = websiteObserver;
@@ -100,7 +100,7 @@ namespace Host
             youtube.WebsiteButton = WebsiteButton("YoutubeWebsiteButton", canvas);
             Aspect(youtube.gameObject, youtube.video, canvas);
             tc.YouTubevideoController = youtube;
-            tc.youtubePlayer = YoutubeContent(t, canvas);
+            tc.youtubePlayer = YoutubeContent(t, canvas, app);
 
             MovieListingController movie = Add<MovieListingController>(Off(UI("MovieListing", canvas)));
             movie.RatingText = Label("Rating", movie.transform, "");
@@ -119,16 +119,18 @@ namespace Host
 
             CustomButtonController custom = Add<CustomButtonController>(Make("CustomButton", t, typeof(BoxCollider)));
             custom.customButton = custom.gameObject;
+            custom.transform.localPosition = new Vector3(0, 0, -0.65f);
+            custom.GetComponent<BoxCollider>().size = new Vector3(0.4f, 0.05f, 0.15f);
             custom.CircleButton = Shape("Circle", custom.transform);
             custom.RectangleButton = Shape("Rectangle", custom.transform);
             custom.SquareButton = Shape("Square", custom.transform);
             custom.CapsuleButton = Shape("Oval", custom.transform);
             tc.customButtonsController = custom;
 
-            tc.businessListingController = Card("BusinessListing", canvas, true);
-            tc.businessListingControllerObserver = Card("BusinessListingObserver", canvas, true);
-            tc.BusinessListing3DButtons = Card("BusinessListing3D", t, false, tc.businessListingController).gameObject;
-            tc.BusinessListing3DButtonsObserver = Card("BusinessListing3DObserver", t, false, tc.businessListingControllerObserver).gameObject;
+            tc.businessListingController = Card("BusinessListing", canvas, null).GetComponent<BusinessListingController>();
+            tc.businessListingControllerObserver = Card("BusinessListingObserver", canvas, null).GetComponent<BusinessListingController>();
+            tc.BusinessListing3DButtons = Card("BusinessListing3D", t, tc.businessListingController);
+            tc.BusinessListing3DButtonsObserver = Card("BusinessListing3DObserver", t, tc.businessListingControllerObserver);
             foreach (BusinessListingController card in new[] { tc.businessListingController, tc.businessListingControllerObserver })
             {
                 card.videoButtonsController = videoButtons;
@@ -146,6 +148,8 @@ namespace Host
             local.LorraLix = Model("LorraLix", local.transform);
             local.George = Model("George", local.transform);
             local.Fireworks = Model("Fireworks", local.transform);
+            local.BoomChikaPop = Model("BoomChikaPop", local.transform);
+            local.EvbeLor = Model("EvbeLor", local.transform);
             tc.localModelsController = local;
 
             FullScreenImageController fullImage = Add<FullScreenImageController>(Off(UI("FullScreenImage", canvas, typeof(Image))));
@@ -158,7 +162,7 @@ namespace Host
             fullImage.fitter.aspectMode = AspectRatioFitter.AspectMode.FitInParent;
             fullImage.Loader = Spinner("Loader", fullImage.transform);
             fullImage.TopPannel = Off(UI("TopPannel", fullImage.transform, typeof(Image)));
-            Label("Title", fullImage.TopPannel.transform, "");
+            Btn("Back", fullImage.TopPannel.transform, () => app.ResetContent(), "Back");
             Off(WebsiteButton("WebsiteButton", UI("Buttons", fullImage.TopPannel.transform).transform));
             tc.fullScreenImageController = fullImage;
 
@@ -174,8 +178,8 @@ namespace Host
             qr.beh = camera.GetComponent<VuforiaBehaviour>();
             app.BackButton = Off(Btn("BackButton", canvas, () => app.ResetContent(), "Back").gameObject);
 
-            tc.recordingController = Recording("RecordingControls", canvas, true);
-            tc.recordingControllerMinimized = Recording("RecordingControlsMinimized", canvas, false);
+            tc.recordingController = Recording("RecordingControls", canvas);
+            tc.recordingControllerMinimized = Recording("RecordingControlsMinimized", canvas);
             tc.RecordingControls = tc.recordingController.gameObject;
             tc.RecordingControlsMinimized = tc.recordingControllerMinimized.gameObject;
 
@@ -199,8 +203,7 @@ namespace Host
             TutorialVideo tutorialVideo = Add<TutorialVideo>(Make("TutorialController", null));
             settings = Settings(canvas, library.gameObject, app);
             AssetBundleSample bundles = Add<AssetBundleSample>(Make("AssetBundles", null));
-            bundles.isEnabled = true;
-            bundles.models_LoadOnTriggerDetect = true;
+            bundles.isEnabled = bundles.models_LoadOnTriggerDetect = Host.Settings.Bundles;
             bundles.bundleURL = "file://" + Path.Combine(Application.dataPath, "Bundles", "models");
             Tutorial(tutorialVideo, canvas, bundles);
 
@@ -215,15 +218,29 @@ namespace Host
             updater.tutorialVideo = tutorialVideo;
 
             Add<GoogleAnalyticsV4>(Make("GAv4", null));
-            Add<ProductManager>(Make("ProductManager", null)).plateform = Plateform.Android;
+            ProductManager product = Add<ProductManager>(Make("ProductManager", null));
+            product.plateform = Plateform.Android;
             Add<Developer>(Make("Developer", null));
             AndroidVideoResult result = Add<AndroidVideoResult>(Make("AndroidVideoResult", null));
             result.trackablesController = tc;
             result.applicationManager = app;
             Add<EveryplayFaceCamTestCustom>(Make("FaceCam", null));
+            ApplyProduct(product, Host.Settings);
         }
 
-        static YoutubePlayer YoutubeContent(Transform target, Transform canvas)
+        static void ApplyProduct(ProductManager product, Settings settings)
+        {
+            if (string.IsNullOrEmpty(settings.Product))
+                return;
+            product.isStructured = settings.Layout != "labelled";
+            product.buildStage = settings.Stage == "Development" ? BuildStage.Development : BuildStage.Production;
+            product.ouputLogs = settings.ProductLogs;
+            if (settings.ProductLogs)
+                Debug.Log("Product sheets: " + string.Join(", ", product.GetProjectNames() ?? new string[0]));
+            product.Apply(product.GetProductDescription(settings.Product));
+        }
+
+        static YoutubePlayer YoutubeContent(Transform target, Transform canvas, ApplicationManager app)
         {
             YoutubePlayer yt = Add<YoutubePlayer>(Model("YoutubePlayer", target, typeof(VideoPlayer), typeof(AudioSource), typeof(AspectRatioController)));
             yt.videoPlayer = yt.GetComponent<VideoPlayer>();
@@ -247,6 +264,7 @@ namespace Host
             yt.mainControllerUi = Off(UI("YoutubeControls", canvas));
             Btn("PlayPause", yt.mainControllerUi.transform, playPause.OnSpriteMouseDown);
             Btn("Minimize", yt.mainControllerUi.transform, expand.OnUnExpand);
+            Btn("Back", yt.mainControllerUi.transform, () => app.ResetContent(), "Back");
             return yt;
         }
 
@@ -274,12 +292,16 @@ namespace Host
             aspect.canvasScaler = canvas.gameObject;
         }
 
-        static AudioController AudioContent(string name, Transform target, Transform canvas, Button english, Button spanish)
+        static AudioController AudioContent(string name, Transform target, Transform canvas, params Button[] languages)
         {
             AudioController audio = Add<AudioController>(Model(name, target, typeof(AudioSource), typeof(SpriteAnimation)));
             AudioSource source = audio.source = audio.GetComponent<AudioSource>();
-            audio.english = english;
-            audio.spanish = spanish;
+            audio.GetComponent<SpriteAnimation>().target = audio.GetComponent<MeshRenderer>();
+            audio.english = languages[0];
+            audio.spanish = languages[1];
+            audio.french = languages[2];
+            audio.japanese = languages[3];
+            audio.portuguese = languages[4];
             audio.Loader = Spinner(name + "Loader", canvas);
             audio.Controls = Make("Controls", audio.transform);
             audio.PlayPause = Model("PlayPause", audio.Controls.transform, typeof(AudioPlayPause));
@@ -292,7 +314,8 @@ namespace Host
             audio.MuteUnmute.SetActive(true);
             audio.PlayPauseContainer = AudioControls(name + "Controls", canvas, source, true);
             audio.PlayPauseObserver = AudioControls(name + "ControlsObserver", canvas, source, false);
-            audio.WebsiteButton = WebsiteButton(name + "WebsiteButton", canvas);
+            audio.WebsiteButton = Model("WebsiteButton", audio.transform, typeof(WebsiteButtonController));
+            audio.WebsiteButton.transform.localPosition = new Vector3(0, 0, 0.6f);
             return audio;
         }
 
@@ -355,29 +378,29 @@ namespace Host
             return shape;
         }
 
-        static BusinessListingController Card(string name, Transform parent, bool screen, BusinessListingController controller = null)
+        static GameObject Card(string name, Transform parent, BusinessListingController onTrigger)
         {
-            GameObject card = Off(screen ? UI(name, parent) : Make(name, parent));
-            controller = controller ?? Add<BusinessListingController>(card);
+            GameObject card = Off(onTrigger == null ? UI(name, parent) : Make(name, parent));
             DynamicButtonHandling layout = Add<DynamicButtonHandling>(card);
-            BusinessListingController c = controller;
-            layout.mapBtn = CardButton<Website>("Map", card.transform, screen, c, c.OpenBusinessWebsite);
-            layout.linkedinBtn = CardButton<Linkedin>("LinkedIn", card.transform, screen, c, c.OpenLinkedin);
-            layout.phonebtn = CardButton<CallNo>("Call", card.transform, screen, c, c.MakeCall);
-            layout.mailBtn = CardButton<DoMail>("Mail", card.transform, screen, c, c.SendEmail);
-            layout.twitterBtn = CardButton<Twitter>("Twitter", card.transform, screen, c, c.OpenTwitter);
-            layout.ContactSaveBtn = CardButton<SaveContact>("SaveContact", card.transform, screen, c, c.SaveContact);
-            return controller;
+            BusinessListingController c = onTrigger;
+            layout.mapBtn = CardButton<Website>("Map", card, onTrigger, () => c.OpenBusinessWebsite());
+            layout.linkedinBtn = CardButton<Linkedin>("LinkedIn", card, onTrigger, () => c.OpenLinkedin());
+            layout.phonebtn = CardButton<CallNo>("Call", card, onTrigger, () => c.MakeCall());
+            layout.mailBtn = CardButton<DoMail>("Mail", card, onTrigger, () => c.SendEmail());
+            layout.twitterBtn = CardButton<Twitter>("Twitter", card, onTrigger, () => c.OpenTwitter());
+            layout.ContactSaveBtn = CardButton<SaveContact>("SaveContact", card, onTrigger, () => c.SaveContact());
+            if (onTrigger == null)
+                c = Add<BusinessListingController>(card);
+            return card;
         }
 
-        static GameObject CardButton<T>(string name, Transform card, bool screen, BusinessListingController controller, UnityEngine.Events.UnityAction action) where T : MonoBehaviour
+        static GameObject CardButton<T>(string name, GameObject card, BusinessListingController controller, UnityEngine.Events.UnityAction action) where T : MonoBehaviour
         {
-            if (screen)
-                return Btn(name, card, action, name).gameObject;
-            GameObject go = Model(name, card);
+            if (controller == null)
+                return Btn(name, card.transform, action, name == "SaveContact" ? "Save contact" : name).gameObject;
+            GameObject go = Model(name, card.transform);
             go.SetActive(true);
-            T forward = Add<T>(go);
-            typeof(T).GetField("controller").SetValue(forward, controller);
+            typeof(T).GetField("controller").SetValue(Add<T>(go), controller);
             return go;
         }
 
@@ -446,7 +469,7 @@ namespace Host
             return m;
         }
 
-        static RecordingController Recording(string name, Transform canvas, bool full)
+        static RecordingController Recording(string name, Transform canvas)
         {
             RecordingController r = Add<RecordingController>(Off(UI(name, canvas)));
             Transform p = r.transform;
@@ -455,8 +478,6 @@ namespace Host
             r.ImageButton = Btn("Photo", p, r.CapturePicture);
             r.thumbnail = Btn("Thumbnail", p, r.GalleryOpen).GetComponent<Image>();
             r.flashButton = new[] { Art("flash-off"), Art("flash-on") };
-            if (!full)
-                return r;
             Button flash = null;
             flash = Btn("Flash", p, () => r.FlashButton(flash), "OFF");
             flash.GetComponent<Image>().sprite = r.flashButton[0];

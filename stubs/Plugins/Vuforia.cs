@@ -34,42 +34,42 @@ namespace Vuforia
         }
 
         [SerializeField]
-        protected string mTrackableName = string.Empty;
-        protected Status mStatus = Status.NO_POSE;
-        List<ITrackableEventHandler> mTrackableEventHandlers = new List<ITrackableEventHandler>();
+        protected string trackableName = string.Empty;
+        protected Status currentStatus = Status.NO_POSE;
+        List<ITrackableEventHandler> eventHandlers = new List<ITrackableEventHandler>();
 
         public string TrackableName
         {
-            get { return mTrackableName; }
+            get { return trackableName; }
         }
 
         public Status CurrentStatus
         {
-            get { return mStatus; }
+            get { return currentStatus; }
         }
 
         public void RegisterTrackableEventHandler(ITrackableEventHandler trackableEventHandler)
         {
-            if (!mTrackableEventHandlers.Contains(trackableEventHandler))
+            if (!eventHandlers.Contains(trackableEventHandler))
             {
-                mTrackableEventHandlers.Add(trackableEventHandler);
+                eventHandlers.Add(trackableEventHandler);
             }
         }
 
         internal void SetName(string trackableName)
         {
-            mTrackableName = trackableName;
+            this.trackableName = trackableName;
         }
 
         internal void SetStatus(Status newStatus)
         {
-            Status previousStatus = mStatus;
+            Status previousStatus = currentStatus;
             if (previousStatus == newStatus)
             {
                 return;
             }
-            mStatus = newStatus;
-            foreach (ITrackableEventHandler handler in mTrackableEventHandlers.ToArray())
+            currentStatus = newStatus;
+            foreach (ITrackableEventHandler handler in eventHandlers.ToArray())
             {
                 try
                 {

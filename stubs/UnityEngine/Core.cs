@@ -419,6 +419,12 @@ namespace UnityEngine
 
         public static void Reset()
         {
+            foreach (GameObject go in objects)
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components)
+                    c.destroyed = true;
+            }
             objects.Clear();
             coroutines.Clear();
             invokes.Clear();
@@ -706,7 +712,7 @@ namespace UnityEngine
                 ((Behaviour)to).enabledField = b.enabledField;
             for (Type t = from.GetType(); !coreTypes.Contains(t) && t != typeof(Behaviour); t = t.BaseType)
                 foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!field.IsNotSerialized && !field.IsInitOnly)
+                    if (!field.IsDefined(typeof(NonSerializedAttribute)) && !field.IsInitOnly)
                         field.SetValue(to, CloneValue(field.GetValue(from), map));
         }
 
@@ -742,7 +748,7 @@ namespace UnityEngine
                     copy.Add(CloneValue(item, map));
                 return copy;
             }
-            bool serializable = type.IsSerializable || type.Namespace == "UnityEngine.Events" || type.Name.Contains("<>") || type.IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute));
+            bool serializable = type.IsDefined(typeof(SerializableAttribute), false) || (type.BaseType != null && type.BaseType.Namespace == "UnityEngine.Events") || type.Namespace == "UnityEngine.Events" || type.Name.Contains("<>") || type.IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute));
             if (!serializable)
                 return value;
             object clone = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);

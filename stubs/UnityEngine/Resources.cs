@@ -111,6 +111,7 @@ namespace UnityEngine
             if (!loaded.TryGetValue(name, out GameObject model) || !model)
             {
                 loaded[name] = model = Engine.Prefab(name);
+                model.AddComponent<MeshRenderer>();
             }
             return model as T;
         }
