@@ -77,7 +77,7 @@ namespace Host
             fade.fadeSpeed = 2f;
             video.GetComponent<FadeSystem>().component = fade;
             GameObject websiteButton = WebsiteButton("VideoWebsiteButton", canvas);
-            GameObject websiteObserver = WebsiteButton("VideoWebsiteButtonObserver", canvas);
+            GameObject websiteObserver = Off(Btn("VideoWebsiteButtonObserver", canvas, () => websiteButton.GetComponent<WebsiteButtonController>().OnMouseDown(), "Website").gameObject);
             Add<WebsiteButton>(websiteButton).websiteButtonObserver = websiteObserver;
             Add<WebsiteButtonObserver>(websiteObserver).websiteButton = websiteButton;
             video.WebsiteButton = websiteButton;

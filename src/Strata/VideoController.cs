@@ -148,7 +148,7 @@ namespace Strata
 
             this.GetComponent<AudioSource>().volume = 1f;
 
-            if (SimpleCloudHandler.jsonResponse.type.Equals("video_full_screen") || (SimpleCloudHandler.jsonResponse.type.Equals("local") && SimpleCloudHandler.jsonResponse.arContentUrl.Equals("boom")))
+            if (SimpleCloudHandler.jsonResponse.type.Equals("video_full_screen") || SimpleCloudHandler.jsonResponse.type.Equals("image_gif_fullscreen") || (SimpleCloudHandler.jsonResponse.type.Equals("local") && SimpleCloudHandler.jsonResponse.arContentUrl.Equals("boom")))
             {
                 video.gameObject.SetActive(false);
                 Utility.DisableMeshRenderer(true, this.gameObject);
