@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using Vuforia;
 using Xunit;
 
 namespace Tests
@@ -204,7 +205,10 @@ namespace Tests
         public void BackButtonHidesTheContentAndScanningResumes()
         {
             Model("globe");
+            CloudRecoBehaviour cloud = Find("CloudRecognition").GetComponent<CloudRecoBehaviour>();
+            Assert.False(cloud.CloudRecoEnabled);
             Run("click Canvas/BackButton");
+            Assert.True(cloud.CloudRecoEnabled);
             Assert.False(Active(Models + "Globe"));
             Assert.False(Active("Canvas/BackButton"));
             Show("c", "{" + Card + "}");
