@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -228,26 +227,8 @@ namespace Host
             }
             foreach (string message in new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" })
                 foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
-                    if (mb && mb.isActiveAndEnabled && Receiver(mb.GetType(), message) is MethodInfo m)
-                    {
-                        try
-                        {
-                            if (m.Invoke(mb, null) is System.Collections.IEnumerator routine)
-                                mb.StartCoroutine(routine);
-                        }
-                        catch (TargetInvocationException e)
-                        {
-                            Debug.LogException(e.InnerException);
-                        }
-                    }
-        }
-
-        static MethodInfo Receiver(Type type, string name)
-        {
-            for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-                if (t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) is MethodInfo m)
-                    return m;
-            return null;
+                    if (mb && mb.isActiveAndEnabled)
+                        Engine.Call(mb, message, null);
         }
 
         static void Click(GameObject go)

@@ -47,6 +47,8 @@ namespace Tests
 
         protected static GameObject Find(string path) { return Host.Host.Find(path); }
 
+        protected static T Part<T>(string path) where T : Component { return Find(path).GetComponent<T>(); }
+
         protected static bool Active(string path) { return Find(path)?.activeInHierarchy == true; }
 
         protected static string Screen() { return Host.Host.Run("look"); }

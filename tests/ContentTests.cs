@@ -10,8 +10,6 @@ namespace Tests
     {
         static string J(string json) { return json.Replace('\'', '"'); }
 
-        static VideoPlayer Player(string path) { return Find(path).GetComponent<VideoPlayer>(); }
-
         AudioSource StartAudio(string extra = "", float seconds = 1.5f)
         {
             StartScanning();
@@ -145,7 +143,7 @@ namespace Tests
             Run("click Canvas/VideoWebsiteButton", "hide", "wait 0.2");
             Assert.Equal(new[] { "http://www.example.com" }, Urls);
             Assert.Contains("Canvas/VideoView: texture 1280x720", Screen());
-            Assert.True(Player("ImageTarget/Video").isPlaying);
+            Assert.True(Part<VideoPlayer>("ImageTarget/Video").isPlaying);
         }
 
         [Fact]
@@ -159,10 +157,10 @@ namespace Tests
             Run("wait 1", "tap " + video);
             Assert.True(Active(playPause) && Active(video + "/MuteUnmute") && Active(video + "/Expand"));
             Run("tap " + playPause);
-            Assert.False(Player(video).isPlaying);
+            Assert.False(Part<VideoPlayer>(video).isPlaying);
             Assert.Contains(playPause + ": mesh Play", Screen());
             Run("tap " + playPause);
-            Assert.True(Player(video).isPlaying);
+            Assert.True(Part<VideoPlayer>(video).isPlaying);
             Assert.False(Active(playPause) || Active(video + "/Expand"));
             Run("tap " + video);
             Assert.True(Active(video + "/Expand"));
@@ -180,7 +178,7 @@ namespace Tests
             StartScanning();
             Show("clip", J("{'type':'" + type + "','arContentUrl':'" + Video("v") + "'" + (website == null ? "" : ",'website':'" + website + "'") + "}"), 1.5f);
             Assert.Contains("Canvas/FullscreenVideo: texture 1280x720", Screen());
-            Assert.True(Player("ImageTarget/Video").isPlaying);
+            Assert.True(Part<VideoPlayer>("ImageTarget/Video").isPlaying);
             Assert.Equal(website != null, Active("Canvas/FullscreenVideo/WebsiteButton"));
             Run("click Canvas/FullscreenVideo/WebsiteButton");
             Assert.Equal(website == null ? new string[0] : new[] { "http://" + website }, Urls);
@@ -194,7 +192,7 @@ namespace Tests
             StartScanning();
             Show("yt", J("{'type':'" + type + "','arContentUrl':'" + Video("v") + "'}"), 0.5f);
             Run("hide", "wait 0.2");
-            VideoPlayer player = Player("ImageTarget/YoutubePlayer");
+            VideoPlayer player = Part<VideoPlayer>("ImageTarget/YoutubePlayer");
             Assert.True(player.isPlaying && Active(controls));
             Assert.Contains(view + ": texture 1280x720", Screen());
             Run("click " + controls + "/PlayPause");
@@ -213,7 +211,7 @@ namespace Tests
             Assert.False(Active("Canvas/MovieListing"));
             Run("wait 1");
             string screen = Screen();
-            Assert.True(Player("ImageTarget/Video").isPlaying);
+            Assert.True(Part<VideoPlayer>("ImageTarget/Video").isPlaying);
             Assert.Contains("Canvas/MovieListing/Rating: text \"PG-13\"", screen);
             Assert.Contains("Canvas/MovieListing/Tomatometer: text \"87%\"", screen);
             Assert.Contains("Canvas/MovieListing/Bar: image fill 0.87", screen);

@@ -21,8 +21,6 @@ namespace Tests
 
         static string Line(string path) { return Screen().Split('\n').FirstOrDefault(l => l.StartsWith(path + ":")) ?? ""; }
 
-        static T Part<T>(string path) where T : Component { return Find(path).GetComponent<T>(); }
-
         [Fact]
         public void GalleryShowsAPagePerImageAndSwipes()
         {

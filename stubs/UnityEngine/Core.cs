@@ -504,7 +504,7 @@ namespace UnityEngine
             return methods[(type, name)] = found;
         }
 
-        internal static bool Call(MonoBehaviour mb, string name, object value)
+        public static bool Call(MonoBehaviour mb, string name, object value)
         {
             MethodInfo method = Method(mb.GetType(), name);
             if (method == null)

@@ -13,7 +13,6 @@ namespace UnityEngine.Video
     public class VideoPlayer : Behaviour
     {
         static readonly List<VideoPlayer> pending = new List<VideoPlayer>();
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         static bool hooked;
 
         string source;
@@ -180,7 +179,7 @@ namespace UnityEngine.Video
             try
             {
                 using (var request = new HttpRequestMessage(HttpMethod.Get, WebFetch.MapHost(uri)))
-                using (var response = client.Send(request, HttpCompletionOption.ResponseHeadersRead))
+                using (var response = WebFetch.client.Send(request, HttpCompletionOption.ResponseHeadersRead))
                 {
                     return (int)response.StatusCode == 200;
                 }

@@ -18,7 +18,7 @@ namespace UnityEngine
 
     internal static class WebFetch
     {
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+        internal static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
         public static WebResult Fetch(string url, string method, byte[] body, string contentType, Dictionary<string, string> headers)
         {
