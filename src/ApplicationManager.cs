@@ -89,6 +89,8 @@ public class ApplicationManager : GenericSingletonClass<ApplicationManager> {
 
         TrackablesEventController.videoController.isAttachedVideo = false;
         TrackablesEventController.videoController.isWebsite = false;
+        TrackablesEventController.audioController.isWebsite = false;
+        TrackablesEventController.translationController.isWebsite = false;
         TrackablesEventController.videoController.isBusinessListing = false;
 
         TrackablesEventController.BusinessListing3DButtons.SetActive (false);
@@ -112,6 +114,8 @@ public class ApplicationManager : GenericSingletonClass<ApplicationManager> {
 		TrackablesEventController.DisableRecordingControls ();
 
 		TrackablesEventController.videoController.WebsiteButton.SetActive (false);
+		TrackablesEventController.audioController.WebsiteButton.SetActive (false);
+		TrackablesEventController.translationController.WebsiteButton.SetActive (false);
 
         if (TrackablesEventController.threeDModelsController.Olaf){
             TrackablesEventController.threeDModelsController.Olaf.SetActive(false);
@@ -268,6 +272,7 @@ public class ApplicationManager : GenericSingletonClass<ApplicationManager> {
         SimpleCloudHandlerScript.DisableOnlyTracking ();
 
 		TrackablesEventController.imageController.WebsiteButton.SetActive (false);
+		TrackablesEventController.imageController.isWebsite = false;
 
  
 		TrackablesEventController.heritageButtons.SetActive (false);

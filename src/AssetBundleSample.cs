@@ -53,6 +53,10 @@ public class AssetBundleSample : GenericSingletonClass<AssetBundleSample>
 
 	IEnumerator PlaceModel(string modelName)
 	{
+		Transform dynamic = ApplicationManager.Instance.TrackablesEventController.threeDModelsController.dynamic.transform;
+		foreach (Transform child in dynamic)
+			Destroy(child.gameObject);
+
 		LoadFromCache();
 		while (loading)
 			yield return null;
@@ -66,10 +70,6 @@ public class AssetBundleSample : GenericSingletonClass<AssetBundleSample>
 			Debug.Log("Model " + modelName + " is not in the bundle.");
 			yield break;
 		}
-
-		Transform dynamic = ApplicationManager.Instance.TrackablesEventController.threeDModelsController.dynamic.transform;
-		foreach (Transform child in dynamic)
-			Destroy(child.gameObject);
 
 		GameObject placed = Instantiate(model, dynamic);
 		placed.name = modelName;

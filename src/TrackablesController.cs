@@ -154,7 +154,7 @@ public class TrackablesController : MonoBehaviour {
                         GenericSingletonClass<ApplicationManager>.Instance.ResetContent();
                         return;
                     }
-                    if (AssetBundleSample.Instance.models_LoadOnTriggerDetect)
+                    if (AssetBundleSample.Instance.models_LoadOnTriggerDetect && response.model != null)
                     {
                         AssetBundleSample.Instance.GetModel(response.model.ToLower());
                     }
@@ -793,6 +793,11 @@ public class TrackablesController : MonoBehaviour {
         {
             Debug.Log("custome_button_meta");
             EnableCustomButtons(response);
+        }
+        else if (response.website != null)
+        {
+            imageController.WebsiteButton.GetComponent<WebsiteButtonController>().url = response.website;
+            imageController.isWebsite = true;
         }
         Utility.setScaleAndPositionValues(response, imageController.gameObject);
         imageController.gameObject.GetComponent<AspectRatioController>().setScale(false);

@@ -28,6 +28,10 @@ namespace Tests
             Assert.True(Active("ImageTarget/Audio/Controls") && Active("Canvas/AudioControls") && Active("Canvas/BackButton"));
             Run("tap ImageTarget/Audio/WebsiteButton");
             Assert.Equal(new[] { "http://www.example.com" }, Urls);
+            Run("hide", "click Canvas/BackButton");
+            Show("audio", J("{'type':'audio','arContentUrl':'" + Wav("b", 5) + "'}"), 1.5f);
+            Assert.True(Active("ImageTarget/Audio/Controls"));
+            Assert.False(Active("ImageTarget/Audio/WebsiteButton"));
         }
 
         [Theory]
@@ -110,10 +114,17 @@ namespace Tests
         public void ImageIsPlacedTurnedAndScaledOnTheTrigger()
         {
             StartScanning();
-            Show("image", J("{'type':'image','arContentUrl':'" + Png("i", 40, 20) + "','location':{'x':50,'y':50,'width':200,'height':100,'cWidth':400,'cheight':400,'angle':90}}"));
+            Show("image", J("{'type':'image','arContentUrl':'" + Png("i", 40, 20) + "','website':'shop.example/img','location':{'x':50,'y':50,'width':200,'height':100,'cWidth':400,'cheight':400,'angle':90}}"));
             Assert.Contains("ImageTarget/Image: mesh Image texture 40x20 at (-0.13, 0, 0.25) turned (0, 90, 0) scaled (0.05, 0, 0.03)", Screen());
             Assert.Equal(40, Find("Canvas/ImageView").GetComponent<RawImage>().texture.width);
             Assert.True(Active("Canvas/BackButton"));
+            Run("hide", "wait 0.1", "click Canvas/ImageWebsiteButton");
+            Assert.Equal(new[] { "http://shop.example/img" }, Urls);
+            Run("click Canvas/BackButton");
+            Show("image", J("{'type':'image','arContentUrl':'" + Png("i", 40, 20) + "'}"));
+            Run("hide", "wait 0.1");
+            Assert.True(Active("Canvas/ImageView"));
+            Assert.False(Active("Canvas/ImageWebsiteButton"));
         }
 
         [Theory]

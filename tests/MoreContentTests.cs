@@ -83,6 +83,14 @@ namespace Tests
             Run("click Tutorial/Prompt/Download", "wait 0.2");
             Show("t", "{\"type\":\"3d\",\"model\":\"Robot\"}");
             Assert.True(Active(Models + "Dynamic/robot"));
+            Run("click Canvas/BackButton");
+            Show("t", "{\"type\":\"3d\",\"model\":\"spaceship\"}");
+            Assert.True(Active(Models + "Dynamic"));
+            Assert.Null(Find(Models + "Dynamic/robot"));
+            Run("click Canvas/BackButton");
+            Show("t", "{\"type\":\"3d\"}");
+            Assert.Equal("Content not found!  'error: TC951'", Part<Text>("Canvas/MessageBox/Toast/Text").text);
+            Assert.True(Find("CloudRecognition").GetComponent<CloudRecoBehaviour>().CloudRecoEnabled);
         }
 
         [Fact]
