@@ -96,6 +96,12 @@ namespace Host
                     case AudioSource source when source.enabled && source.isPlaying && source.clip != null:
                         parts.Add("sound " + (source.clip.name != "" ? source.clip.name + " " : "") + "playing " + F(source.time) + "/" + F(source.clip.length) + " s" + (source.volume < 1f ? " volume " + F(source.volume) : ""));
                         break;
+                    case Animation animation when animation.enabled && animation.playingState != null:
+                        parts.Add("animation " + animation.playingState);
+                        break;
+                    case Animator animator when animator.enabled && animator.trueBools.Count > 0:
+                        parts.Add("animator " + string.Join(" ", animator.trueBools));
+                        break;
                     case VideoPlayer video when video.enabled && !string.IsNullOrEmpty(video.url):
                         parts.Add("video " + video.url + (video.isPlaying ? " playing " + F((float)video.time) + " s" : video.isPrepared ? " paused" : " preparing"));
                         break;

@@ -159,6 +159,7 @@ namespace Host
             {
                 case "show": StandInCamera.Show(a[0]); break;
                 case "hide": StandInCamera.Hide(); break;
+                case "camera": SeeFile(a.Length > 0 ? Rest(line, 1) : throw new ArgumentException()); break;
                 case "wait": Engine.RunFor(Number(a[0])); break;
                 case "look": Say(Look.Screen()); break;
                 case "tap": InFrame(a[0], go => Touch(go)); break;
@@ -179,6 +180,15 @@ namespace Host
                 case "gyro": Input.SetGyro(new Vector3(Number(a[0]), Number(a[1]), Number(a[2]))); Engine.RunFrame(); break;
                 default: Say("Error: unknown command " + command); break;
             }
+        }
+
+        static void SeeFile(string file)
+        {
+            Texture2D picture = new Texture2D(2, 2);
+            if (File.Exists(file) && picture.LoadImage(File.ReadAllBytes(file)))
+                WebCamTexture.Picture = picture;
+            else
+                Say("Error: no PNG or JPEG picture at " + file);
         }
 
         static void InFrame(string path, Action<GameObject> action)
@@ -251,7 +261,10 @@ namespace Host
             else if (go.GetComponent<Dropdown>() is Dropdown dropdown)
             {
                 int index = dropdown.options.FindIndex(o => string.Equals(o.text, value, StringComparison.OrdinalIgnoreCase));
-                dropdown.value = index >= 0 ? index : int.Parse(value);
+                if (index < 0 && !int.TryParse(value, out index))
+                    Say("Error: " + Look.PathOf(go) + " has no entry " + value);
+                else
+                    dropdown.value = index;
             }
             else if (go.GetComponent<ScrollRect>() is ScrollRect scroll)
             {

@@ -29,6 +29,11 @@ public class Reading : MonoBehaviour {
 		barcodeReader = new BarcodeReader();
 	}
 	void Update() {
+		plane.texture = camTexture;
+		Result result = barcodeReader.Decode (camTexture.GetPixels32 (), camTexture.width, camTexture.height);
+		if (result != null) {
+			resultText.text = result.Text;
+		}
 	}
 
 	void OnDisable()

@@ -107,11 +107,17 @@ namespace Tests
             Assert.False(CanvasOn("Tutorial") || Active("Tutorial/TriggerScreen"));
             Run("click Canvas/Settings/Help", "click Tutorial/TriggerScreen/Create");
             Assert.Equal("https://accounts.shopportal.example/register", Urls[^1]);
-            Assert.False(Active("Tutorial"));
+            Assert.False(Active("Tutorial/TriggerScreen"));
+            Run("click Canvas/Settings/Help");
+            Assert.True(Active("Tutorial/TriggerScreen"));
+            Settings.Bundles = true;
+            Prefs("PromptShown");
             Start();
             Assert.False(CanvasOn("Tutorial") || Active("Tutorial/Screen"));
             Run("click Canvas/SettingsButton", "click Canvas/Settings/Help", "click Tutorial/TriggerScreen/Skip");
-            Assert.False(Active("Tutorial"));
+            Assert.False(Active("Tutorial/TriggerScreen"));
+            Show("model", "{\"type\":\"3d\",\"model\":\"Robot\"}");
+            Assert.True(Active("Tutorial/Prompt"));
         }
 
         [Theory]
@@ -185,8 +191,10 @@ namespace Tests
             Assert.Equal(("English", "Eng"), (language.CurrentLanguage, PlayerPrefs.GetString("LANG")));
             Assert.True(Active("Canvas/Settings/Back") && Active("Canvas/Settings/SettingsText"));
             Assert.False(Active("Canvas/Settings/BackSpanish") || Active("Canvas/Settings/SettingsTextSpanish"));
+            Assert.StartsWith("Error", Run("set Canvas/Settings/Language Klingon"));
             Run("set Canvas/Settings/Language French");
             Assert.Equal("French", language.CurrentLanguage);
+            Assert.True(Logged("Language: French"));
             Run("set Canvas/Settings/Language Russian");
             Assert.Equal("Russian", language.CurrentLanguage);
             Run("click Canvas/Settings/Back", "click Canvas/SettingsButton");
@@ -201,6 +209,25 @@ namespace Tests
             Assert.Equal("QRScanning", Scene());
             Assert.False(Find("ARCamera").GetComponent<Vuforia.VuforiaBehaviour>().enabled);
             Assert.True(Active("Canvas/CameraView"));
+            string Qr(string name, string text)
+            {
+                ZXing.Common.BitMatrix m = new ZXing.BarcodeWriterGeneric { Format = ZXing.BarcodeFormat.QR_CODE, Options = { Width = 264, Height = 264 } }.Encode(text);
+                byte[] grey = new byte[m.Width * m.Height];
+                for (int i = 0; i < grey.Length; i++)
+                    grey[i] = m[i % m.Width, i / m.Width] ? (byte)0 : (byte)255;
+                string path = Path.Combine(Dir, name + ".png");
+                using (FileStream file = File.Create(path))
+                    new StbImageWriteSharp.ImageWriter().WritePng(grey, m.Width, m.Height, StbImageWriteSharp.ColorComponents.Grey, file);
+                return path;
+            }
+            Run("camera " + Qr("one", "https://www.example.com/qr-one"), "wait 0.3");
+            Assert.Contains("Canvas/CameraView: texture 264x264", Screen());
+            Assert.Equal("https://www.example.com/qr-one", Text("Canvas/Result"));
+            Run("camera " + Qr("two", "PRODUCT-42 hello"), "wait 0.3");
+            Assert.Equal("PRODUCT-42 hello", Text("Canvas/Result"));
+            Run("camera " + new System.Uri(Png("blank", 120, 90)).LocalPath, "wait 0.3");
+            Assert.Contains("Canvas/CameraView: texture 120x90", Screen());
+            Assert.Equal("PRODUCT-42 hello", Text("Canvas/Result"));
             Run("click Canvas/Quit", "wait 0.1");
             Assert.Equal("MainScene", Scene());
             Assert.True(Active("Canvas/ScanButton"));
@@ -228,9 +255,10 @@ namespace Tests
         {
             Start();
             Assert.True(Logged("face cam permission requested"));
-            Assert.True(Everyplay.FaceCamIsSessionRunning());
+            Assert.True(Everyplay.FaceCamIsSessionRunning() && Logged("Everyplay: face cam session started"));
             Run("send FaceCam Start");
             Assert.False(Everyplay.FaceCamIsSessionRunning());
+            Assert.True(Logged("Everyplay: face cam session stopped"));
         }
 
         [Fact]
@@ -319,7 +347,7 @@ namespace Tests
         public void SplashLoadsTheMainScene()
         {
             Start("Splash");
-            Assert.True(Logged("ScreenLoaded {screen: Splash"));
+            Assert.True(Logged("ScreenLoaded {screen: Splash") && Logged("GoogleAnalyticsV4 screen: Splash"));
             Assert.Equal("MainScene", Scene());
             Assert.Null(Find("Splash"));
         }

@@ -115,7 +115,7 @@ namespace Tests
         {
             StartScanning();
             Show("image", J("{'type':'image','arContentUrl':'" + Png("i", 40, 20) + "','website':'shop.example/img','location':{'x':50,'y':50,'width':200,'height':100,'cWidth':400,'cheight':400,'angle':90}}"));
-            Assert.Contains("ImageTarget/Image: mesh Image texture 40x20 at (-0.13, 0, 0.25) turned (0, 90, 0) scaled (0.05, 0, 0.03)", Screen());
+            Assert.Contains("ImageTarget/Image: mesh Image texture 40x20 at (-0.13, 0, 0.25) turned (0, 270, 0) scaled (0.05, 0, 0.03)", Screen());
             Assert.Equal(40, Find("Canvas/ImageView").GetComponent<RawImage>().texture.width);
             Assert.True(Active("Canvas/BackButton"));
             Run("hide", "wait 0.1", "click Canvas/ImageWebsiteButton");
@@ -150,7 +150,7 @@ namespace Tests
             Show("clip", J("{'type':'" + type + "','arContentUrl':'" + url + "','website':'www.example.com'}"), 1.2f);
             Assert.Contains("ImageTarget/Video: mesh Video alpha 0 ", Screen());
             Run("wait 1.5");
-            Assert.Contains("ImageTarget/Video: mesh Video scaled (0.1, 0, 0.06); video " + url + " playing", Screen());
+            Assert.Contains("ImageTarget/Video: mesh Video turned (0, 180, 0) scaled (0.1, 0, 0.06); video " + url + " playing", Screen());
             Run("click Canvas/VideoWebsiteButton", "hide", "wait 0.2");
             Assert.Equal(new[] { "http://www.example.com" }, Urls);
             Assert.Contains("Canvas/VideoView: texture 1280x720", Screen());
@@ -202,6 +202,8 @@ namespace Tests
         {
             StartScanning();
             Show("yt", J("{'type':'" + type + "','arContentUrl':'" + Video("v") + "'}"), 0.5f);
+            Assert.Equal(type == "youtube_video", Screen().Contains("ImageTarget/YoutubePlayer: mesh YoutubePlayer texture 1280x720"));
+            Assert.False(Active("Canvas/YoutubeVideo2D"));
             Run("hide", "wait 0.2");
             VideoPlayer player = Part<VideoPlayer>("ImageTarget/YoutubePlayer");
             Assert.True(player.isPlaying && Active(controls));
@@ -211,7 +213,9 @@ namespace Tests
             Run("click " + controls + "/PlayPause", "click " + controls + "/" + toggle, "wait 0.1");
             Assert.True(player.isPlaying);
             Assert.Contains(shown, Screen());
-            Assert.False(Active(view));
+            Run("click Canvas/YoutubeControls/Minimize", "wait 0.1");
+            Assert.False(Active("Canvas/YoutubeFullScreen"));
+            Assert.Equal(type == "youtube_video", Active("Canvas/YoutubeVideo2D") && Active("Canvas/Youtube2DControls/PlayPause"));
         }
 
         [Fact]

@@ -61,7 +61,7 @@ namespace Tests
         {
             Scan("\"type\":\"3d\",\"model\":\"" + model + "\"" + (given ? ",\"audio\":\"" + Wav("given", 1) + "\"" : ""), 0.5f);
             string line = Line(Models + node);
-            Assert.StartsWith(Models + node + ": mesh " + node + "; " + sound, line);
+            Assert.Contains("; " + sound, line);
             Assert.EndsWith(length, line);
         }
 
@@ -225,13 +225,11 @@ namespace Tests
         public void TurkeyTalksWhileItsAudioSoundsAndATapMakesItTalkAgain()
         {
             Scan("\"type\":\"3d\",\"model\":\"turkey\",\"audio\":\"" + Wav("gobble", 1) + "\"", 0.5f);
-            Animator turkey = Part<Animator>(Models + "Turkey");
-            Assert.True(turkey.GetBool("Talk"));
+            Assert.Contains("; animator HasAudio Talk; sound gobble.wav", Line(Models + "Turkey"));
             Run("wait 1");
-            Assert.False(turkey.GetBool("Talk"));
+            Assert.EndsWith("; animator HasAudio", Line(Models + "Turkey"));
             Run("tap " + Models + "Turkey");
-            Assert.True(turkey.GetBool("Talk"));
-            Assert.Contains("sound gobble.wav playing 0/1 s", Line(Models + "Turkey"));
+            Assert.Contains("; animator HasAudio Talk; sound gobble.wav playing 0/1 s", Line(Models + "Turkey"));
         }
 
         [Fact]
@@ -252,14 +250,13 @@ namespace Tests
         {
             Model("Leprechaun", 0.2f);
             string elf = Models + "Leprechaun";
-            Animation anim = Part<Animation>(elf);
-            Assert.True(anim.IsPlaying("Take001"));
+            Assert.EndsWith("; animation Take001", Line(elf));
             Run("send " + elf + " Sleep");
-            Assert.True(anim.IsPlaying("Sleep"));
+            Assert.EndsWith("; animation Sleep", Line(elf));
             Run("send " + elf + " Wake");
-            Assert.True(anim.IsPlaying("Wake"));
+            Assert.EndsWith("; animation Wake", Line(elf));
             Run("wait 1.6");
-            Assert.True(anim.IsPlaying("Take001"));
+            Assert.EndsWith("; animation Take001", Line(elf));
         }
 
         [Fact]

@@ -53,6 +53,7 @@ namespace Host
             languages.transform.SetParent(translation.transform, false);
 
             ImageController image = Add<ImageController>(Model("Image", t, typeof(AspectRatioController), typeof(RotationController)));
+            image.transform.localRotation = Quaternion.Euler(0, 180, 0);
             image.Loader = Spinner("ImageLoader", canvas);
             image.Image = View("ImageView", canvas);
             image.WebsiteButton = WebsiteButton("ImageWebsiteButton", canvas);
@@ -63,6 +64,7 @@ namespace Host
             VideoController video = Add<VideoController>(Model("Video", t, typeof(VideoPlayer), typeof(AudioSource), typeof(AspectRatioController), typeof(RotationController), typeof(FadeComponentData), typeof(FadeSystem)));
             tc.videoButtonsController = videoButtons = Add<VideoButtonsController>(video.gameObject);
             VideoPlayer player = video.GetComponent<VideoPlayer>();
+            video.transform.localRotation = Quaternion.Euler(0, 180, 0);
             video.Loader = Spinner("VideoLoader", canvas);
             video.PlayPause = VideoPlayPauseButton("PlayPause", video.transform, player);
             video.PlayPauseObserver = VideoPlayPauseButton("PlayPauseObserver", video.transform, player);
@@ -201,11 +203,10 @@ namespace Host
             Add<UIFade>(messageBox.toast).component = toastColours;
 
             TutorialVideo tutorialVideo = Add<TutorialVideo>(Make("TutorialController", null));
-            settings = Settings(canvas, library.gameObject, app);
             AssetBundleSample bundles = Add<AssetBundleSample>(Make("AssetBundles", null));
             bundles.isEnabled = bundles.models_LoadOnTriggerDetect = Host.Settings.Bundles;
             bundles.bundleURL = "file://" + Path.Combine(Application.dataPath, "Bundles", "models");
-            Tutorial(tutorialVideo, canvas, bundles);
+            settings = Settings(canvas, library.gameObject, app, Tutorial(tutorialVideo, canvas, bundles));
 
             VersionUpdater updater = Add<VersionUpdater>(Make("VersionUpdater", null));
             GameObject updateCanvas = Make("UpdateCanvas", null, typeof(RectTransform), typeof(Canvas), typeof(Image));
@@ -542,7 +543,7 @@ namespace Host
             return gallery;
         }
 
-        static GameObject Settings(Transform canvas, GameObject library, ApplicationManager app)
+        static GameObject Settings(Transform canvas, GameObject library, ApplicationManager app, TutorialController tutorial)
         {
             GameObject settings = Off(UI("Settings", canvas, typeof(Image)));
             Transform p = settings.transform;
@@ -559,18 +560,18 @@ namespace Host
             language.releaseText = Label("ReleaseText", p, "Version " + Application.version).gameObject;
             language.spanishReleaseText = Off(Label("ReleaseTextSpanish", p, "Versión " + Application.version).gameObject);
             Btn("Library", p, () => library.SetActive(true), "Trigger library");
-            Btn("Help", p, () => Object.FindObjectOfType<TutorialController>()?.ShowTutorial(), "Help");
+            Btn("Help", p, tutorial.ShowTutorial, "Help");
             Helper helper = null;
             helper = Add<Helper>(Btn("Support", p, () => helper.SendMail("support@example.com"), "Support").gameObject);
             return settings;
         }
 
-        static void Tutorial(TutorialVideo video, Transform canvas, AssetBundleSample bundles)
+        static TutorialController Tutorial(TutorialVideo video, Transform canvas, AssetBundleSample bundles)
         {
             GameObject root = Make("Tutorial", null, typeof(RectTransform), typeof(Canvas), typeof(Image));
-            TutorialController controller = Add<TutorialController>(root);
             Transform p = root.transform;
-            GameObject trigger = Off(UI("TriggerScreen", p));
+            GameObject trigger = UI("TriggerScreen", p);
+            TutorialController controller = Add<TutorialController>(trigger);
             Btn("Library", trigger.transform, controller.LibraryClick, "Trigger library");
             Btn("Create", trigger.transform, controller.CreateClick, "Create a trigger");
             Btn("Skip", trigger.transform, controller.SkipClick, "Skip");
@@ -597,6 +598,7 @@ namespace Host
             video.tapToScan = Off(Btn("TapToScan", canvas, null, "Tap to scan").gameObject);
             video.tapToScan.GetComponent<Button>().onClick.AddListener(() => video.tapToScan.SetActive(false));
             video.assetBundle = bundles;
+            return controller;
         }
     }
 }

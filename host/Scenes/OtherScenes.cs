@@ -46,6 +46,7 @@ namespace Host
 
         static void Splash()
         {
+            Add<GoogleAnalyticsV4>(Make("GAv4", null));
             Add<SwitchScene>(Make("Splash", null));
             Add<Image>(UI("Logo", Canvas("Canvas").transform)).sprite = Art("logo", 512, 512);
         }

@@ -108,11 +108,13 @@ public static class Everyplay
     public static void FaceCamStartSession()
     {
         faceCamSession = true;
+        Debug.Log("Everyplay: face cam session started");
     }
 
     public static void FaceCamStopSession()
     {
         faceCamSession = false;
+        Debug.Log("Everyplay: face cam session stopped");
     }
 
     public static void Show()

@@ -1,4 +1,4 @@
-// Plain stand-in for the Lean Localization component: it keeps the current language.
+// Plain stand-in for the Lean Localization component: it keeps and prints the current language.
 using UnityEngine;
 
 namespace Lean.Localization
@@ -10,6 +10,7 @@ namespace Lean.Localization
         public void SetCurrentLanguage(string newLanguage)
         {
             CurrentLanguage = newLanguage;
+            Debug.Log("Language: " + newLanguage);
         }
     }
 }

@@ -1,4 +1,5 @@
-// Plain stand-in for the YouTube player asset: it plays youtubeUrl as it is through its VideoPlayer.
+// Plain stand-in for the YouTube player asset: it plays youtubeUrl as it is through its VideoPlayer, on its own plane
+// or full screen; the 2D view and its controls are the app's.
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;
@@ -68,10 +69,8 @@ public class YoutubePlayer : MonoBehaviour
 
         VideoFullScreen.SetActive(isFullScreen);
         mainControllerUi.SetActive(isFullScreen && showPlayerControls);
-        Video2D.gameObject.SetActive(!isFullScreen && is2DPlane);
-        Youtube2DControls.SetActive(!isFullScreen && is2DPlane && showPlayerControls);
         Youtube3DControls.SetActive(!isFullScreen && !is2DPlane && showPlayerControls);
-        if (plane && !isFullScreen && !is2DPlane)
+        if (plane && !isFullScreen && !Video2D.gameObject.activeSelf)
         {
             plane.enabled = true;
         }

@@ -81,6 +81,11 @@ namespace UnityEngine
             }
         }
 
+        public string playingState
+        {
+            get { return isPlaying ? playing : null; }
+        }
+
         public bool IsPlaying(string name)
         {
             return isPlaying && playing == name;
@@ -89,7 +94,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        List<string> trueBools = new List<string>();
+        public List<string> trueBools { get; } = new List<string>();
 
         public string playedState { get; private set; }
 

@@ -1,4 +1,4 @@
-// Plain stand-in for the Unity engine: Input set by the host, Camera geometry, Physics.Raycast against box colliders.
+// Plain stand-in for the Unity engine: Input set by the host, Camera geometry, the device camera's picture (WebCamTexture), Physics.Raycast against box colliders.
 using System;
 using System.Linq;
 
@@ -215,6 +215,13 @@ namespace UnityEngine
 
     public class WebCamTexture : Texture
     {
+        public static Texture2D Picture;
+
+        static WebCamTexture()
+        {
+            Engine.OnReset += () => Picture = null;
+        }
+
         public static WebCamDevice[] devices
         {
             get { return new[] { new WebCamDevice { name = "Camera 0" } }; }
@@ -222,6 +229,21 @@ namespace UnityEngine
 
         public string deviceName { get; set; }
         public bool isPlaying { get; private set; }
+
+        Texture2D Frame
+        {
+            get { return isPlaying ? Picture : null; }
+        }
+
+        public override int width
+        {
+            get { return Frame != null ? Frame.width : base.width; }
+        }
+
+        public override int height
+        {
+            get { return Frame != null ? Frame.height : base.height; }
+        }
 
         public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS)
         {
@@ -238,6 +260,11 @@ namespace UnityEngine
         public void Stop()
         {
             isPlaying = false;
+        }
+
+        public Color32[] GetPixels32()
+        {
+            return Frame != null ? Frame.GetPixels32() : new Color32[width * height];
         }
     }
 }

@@ -13,8 +13,8 @@ namespace UnityEngine
         {
         }
 
-        public int width { get; protected set; }
-        public int height { get; protected set; }
+        public virtual int width { get; protected set; }
+        public virtual int height { get; protected set; }
     }
 
     public class Texture2D : Texture
@@ -51,6 +51,16 @@ namespace UnityEngine
                 Array.Copy(image.Data, (height - 1 - y) * row, pixels, y * row, row);
             }
             return true;
+        }
+
+        public Color32[] GetPixels32()
+        {
+            var colors = new Color32[width * height];
+            for (int i = 0; i < colors.Length; i++)
+            {
+                colors[i] = new Color32(pixels[i * 4], pixels[i * 4 + 1], pixels[i * 4 + 2], pixels[i * 4 + 3]);
+            }
+            return colors;
         }
 
         public byte[] EncodeToPNG()
