@@ -196,7 +196,7 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("youtube_video", "Canvas/YoutubeVideo2D", "Canvas/Youtube2DControls", "Expand", "Canvas/YoutubeFullScreen: texture 1280x720")]
+        [InlineData("youtube_video", "Canvas/YoutubeVideo2D", "Canvas/YoutubeVideo2D/Youtube2DControls", "Expand", "Canvas/YoutubeFullScreen: texture 1280x720")]
         [InlineData("youtube_video_full_screen", "Canvas/YoutubeFullScreen", "Canvas/YoutubeControls", "Minimize", "ImageTarget/YoutubePlayer: mesh YoutubePlayer texture 1280x720")]
         public void YoutubePlaysIn2DOrFullScreenWithItsControls(string type, string view, string controls, string toggle, string shown)
         {
@@ -215,7 +215,12 @@ namespace Tests
             Assert.Contains(shown, Screen());
             Run("click Canvas/YoutubeControls/Minimize", "wait 0.1");
             Assert.False(Active("Canvas/YoutubeFullScreen"));
-            Assert.Equal(type == "youtube_video", Active("Canvas/YoutubeVideo2D") && Active("Canvas/Youtube2DControls/PlayPause"));
+            Assert.Equal(type == "youtube_video", Active("Canvas/YoutubeVideo2D/Youtube2DControls/PlayPause"));
+            if (type != "youtube_video")
+                return;
+            Run("click " + controls + "/Expand", "wait 0.1", "click Canvas/YoutubeControls/Back");
+            Assert.False(Active("Canvas/YoutubeVideo2D") || Active(controls) || Screen().Contains("Youtube2D"));
+            Assert.True(Active("Canvas/ScanButton"));
         }
 
         [Fact]

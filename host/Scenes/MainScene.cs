@@ -259,7 +259,7 @@ namespace Host
             ExpandController expand = Add<ExpandController>(Model("Expand", yt.Youtube3DControls.transform));
             expand.gameObject.SetActive(true);
             expand.player = yt;
-            yt.Youtube2DControls = Off(UI("Youtube2DControls", canvas));
+            yt.Youtube2DControls = Off(UI("Youtube2DControls", yt.Video2D.transform));
             playPause.PlayButton2D = Btn("PlayPause", yt.Youtube2DControls.transform, playPause.OnSpriteMouseDown).GetComponent<Image>();
             Btn("Expand", yt.Youtube2DControls.transform, expand.OnSpriteMouseDown);
             yt.mainControllerUi = Off(UI("YoutubeControls", canvas));
