@@ -33,6 +33,7 @@ public class AudioController : MonoBehaviour
 	private float playbackTime;
 	AudioClip urlAudio;
 	AudioClip urlAudioTemp;
+	WWW www;
 	public bool paused = false;
 	public GameObject Controls;
 
@@ -100,7 +101,10 @@ public class AudioController : MonoBehaviour
 
 	IEnumerator LoadAudioClip(string url){
 
-		WWW www = new WWW(url);
+		if (www != null){
+			www.Dispose();
+		}
+		www = new WWW(url);
 
 		yield return new WaitForSeconds(1);
 
@@ -114,15 +118,21 @@ public class AudioController : MonoBehaviour
 			if (!paused){
 
 				if (www.bytesDownloaded == 0){
+					if (www.error != null){
+						Debug.LogError("error: " + www.error);
+						Loader.SetActive(false);
+						yield break;
+					}
 					yield return null;
 					continue;
 				}
 
 				if (source.isPlaying){
 					playbackTime = source.time;
-				}else{
+				}else if (source.clip == null || !www.isDone){
 					Debug.Log("Clip is reloading");
 
+					Destroy(urlAudio);
 					 urlAudio = www.GetAudioClip(false,true);
 					source.clip = urlAudio;
 

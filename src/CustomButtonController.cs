@@ -34,13 +34,18 @@ using UnityEngine.UI;
             string textColor = SimpleCloudHandler.jsonResponse.custom_button_meta.text_color;
             string bText = SimpleCloudHandler.jsonResponse.custom_button_meta.text;
 
-            // TryParseHtmlString accepts forms such as "#FF0000" or "red". Its success flag is
-            // ignored, so a string it rejects still yields whatever colour it writes to the
-            // output.
+            // TryParseHtmlString accepts forms such as "#FF0000" or "red"; a string it rejects
+            // leaves a white background and black text.
             Color backgroundColor;
-            ColorUtility.TryParseHtmlString(bgColor, out backgroundColor);
+            if (!ColorUtility.TryParseHtmlString(bgColor, out backgroundColor))
+            {
+                backgroundColor = Color.white;
+            }
             Color btnTextColor;
-            ColorUtility.TryParseHtmlString(textColor, out btnTextColor);
+            if (!ColorUtility.TryParseHtmlString(textColor, out btnTextColor))
+            {
+                btnTextColor = Color.black;
+            }
 
             // Matching is exact and case-sensitive: "Circle" or an unknown shape activates no
             // shape, though customButton is still shown below. A null shape throws here.
@@ -88,16 +93,16 @@ using UnityEngine.UI;
         public void SetShapeButtonsVisibility(bool visible)
         {
             CircleButton.GetComponent<Image>().enabled = visible;
-            CircleButton.GetComponentInChildren<Text>().enabled = visible;
+            CircleButton.GetComponentInChildren<Text>(true).enabled = visible;
 
             RectangleButton.GetComponent<Image>().enabled = visible;
-            RectangleButton.GetComponentInChildren<Text>().enabled = visible;
+            RectangleButton.GetComponentInChildren<Text>(true).enabled = visible;
 
             SquareButton.GetComponent<Image>().enabled = visible;
-            SquareButton.GetComponentInChildren<Text>().enabled = visible;
+            SquareButton.GetComponentInChildren<Text>(true).enabled = visible;
 
             CapsuleButton.GetComponent<Image>().enabled = visible;
-            CapsuleButton.GetComponentInChildren<Text>().enabled = visible;
+            CapsuleButton.GetComponentInChildren<Text>(true).enabled = visible;
         }
 
         

@@ -136,13 +136,12 @@ public class DefaultTrackableEventHandler : MonoBehaviour,
                  newStatus == TrackableBehaviour.Status.NO_POSE)
         {
 
-            // Only a drop from TRACKED directly to NO_POSE reaches this branch. Here Google
-            // Analytics receives a "View" event whose value is Time.time itself, while Unity
-            // Analytics receives the elapsed duration.
+            // Only a drop from TRACKED directly to NO_POSE reaches this branch. Google Analytics
+            // and Unity Analytics both receive the elapsed duration.
             Debug.Log("Trackable " + mTrackableBehaviour.TrackableName + " lost");
             if (GoogleAnalyticsV4.instance)
             {
-                GoogleAnalyticsV4.instance.LogEvent("Trigger", "View", mTrackableBehaviour.TrackableName, (long)Time.time);
+                GoogleAnalyticsV4.instance.LogEvent("Trigger", "View", mTrackableBehaviour.TrackableName, (long)Time.time - time);
             }
 
             // UNITY ANALYTICS

@@ -1,6 +1,6 @@
 /*
- * Plays idle on enable; Sleep sets IsSleeping, and Wake plays its clip and then calls Idle after
- * the clip's length, which is only when IsSleeping is cleared.
+ * Plays idle on enable; Sleep sets IsSleeping and cancels a pending Idle, and Wake plays its clip
+ * and then calls Idle after the clip's length, which is only when IsSleeping is cleared.
  */
 using UnityEngine;
 
@@ -29,6 +29,7 @@ public class Elf : MonoBehaviour {
 
     public void Sleep()
     {
+        CancelInvoke("Idle");
         anim.Play("Sleep");
         sleeping = true;
     }

@@ -75,9 +75,11 @@ public class FullScreenImageController : MonoBehaviour
 
             DisableAlpha(false);
             GetComponentInChildren<Image>().enabled = true;
+            Texture2D texture = www.texture;
             // Aspect ratio is width over height, e.g. 1200 by 800 gives 1.5.
-            fitter.aspectRatio = (float)www.texture.width / (float)www.texture.height;
-            GetComponentInChildren<RawImage>().texture = www.texture;
+            fitter.aspectRatio = (float)texture.width / (float)texture.height;
+            Destroy(GetComponentInChildren<RawImage>().texture);
+            GetComponentInChildren<RawImage>().texture = texture;
             Loader.SetActive(false);
             ImageLoaded = true;
             if (isWebsite)
@@ -97,13 +99,14 @@ public class FullScreenImageController : MonoBehaviour
             // On failure the loader stays visible and ImageLoaded stays false.
             Debug.Log("error: " + www.error);
         }
+        www.Dispose();
 
     }
 
     void OnDisable()
     {
         ImageLoaded = false;
-        GetComponentInChildren<Image>().enabled = false;
+        GetComponentInChildren<Image>(true).enabled = false;
         if (Loader)
         {
             Loader.SetActive(false);
@@ -125,9 +128,9 @@ public class FullScreenImageController : MonoBehaviour
 
         fullScreenImage.transform.localScale= Vector3.one;
 
-        GetComponentInChildren<ScrollRect>().normalizedPosition = new Vector2(0, 1f);
-        GetComponentInChildren<ScrollRect>().horizontalNormalizedPosition = 0f;
-        GetComponentInChildren<ScrollRect>().verticalNormalizedPosition = 1f;
+        GetComponentInChildren<ScrollRect>(true).normalizedPosition = new Vector2(0, 1f);
+        GetComponentInChildren<ScrollRect>(true).horizontalNormalizedPosition = 0f;
+        GetComponentInChildren<ScrollRect>(true).verticalNormalizedPosition = 1f;
     }
 
     string LineBreak(string firstLine, string secondLine)

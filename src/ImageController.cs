@@ -1,8 +1,8 @@
 /*
  * Downloads an image into both this object's renderer material and a RawImage when enabled,
  * showing a loader until it is done. It then applies the response's rotation angle and shows the
- * application back button. Disabling clears the texture and the loaded flag, so the next enable
- * downloads again. GoToFullScreen and AttachToTrigger hand this transform to Utility to move
+ * application back button. Disabling destroys the texture and clears the loaded flag, so the next
+ * enable downloads again. GoToFullScreen and AttachToTrigger hand this transform to Utility to move
  * between full-screen and marker states.
  */
 using System.Collections;
@@ -52,8 +52,9 @@ public class ImageController : MonoBehaviour
         if (www.error == null)
         {
             Utility.DisableMeshRenderer(false, this.gameObject);
-            this.GetComponent<Renderer>().material.mainTexture = www.texture;
-            Image.texture = www.texture;
+            Texture2D texture = www.texture;
+            this.GetComponent<Renderer>().material.mainTexture = texture;
+            Image.texture = texture;
             Loader.SetActive(false);
             ImageLoaded = true;
 
@@ -85,6 +86,7 @@ public class ImageController : MonoBehaviour
         }
 
         ImageLoaded = false;
+        Destroy(GetComponent<Renderer>().material.mainTexture);
         GetComponent<Renderer>().material.mainTexture = null;
 
         Utility.DisableMeshRenderer(true, this.gameObject);

@@ -50,5 +50,12 @@ public class ImageItem : MonoBehaviour
         {
             Debug.Log("error: " + www.error);
         }
+        www.Dispose();
+    }
+
+    void OnDestroy()
+    {
+        Destroy(ImageSprite.sprite);
+        Destroy(texture);
     }
 }

@@ -12,7 +12,10 @@ public class LanguageDropDownController : MonoBehaviour
     void OnEnable()
     {
         //  Set English By Default
-        PlayerPrefs.SetString("LANG", "Eng");
+        if (!PlayerPrefs.HasKey("LANG"))
+        {
+            PlayerPrefs.SetString("LANG", "Eng");
+        }
 
          if(PlayerPrefs.GetString("LANG").Equals("Eng"))
          {

@@ -17,11 +17,8 @@ public class MessageBox : MonoBehaviour
         GameObject toast = messageBox.toast;
         UIFadeComponentData colors = toast.GetComponent<UIFade>().component;
 
-        Text text = toast.GetComponentInChildren<Text>();
+        Text text = toast.GetComponentInChildren<Text>(true);
         text.text = message;
-        Color textColor = text.color;
-        textColor.a = 1f;
-        text.color = textColor;
 
         toast.SetActive(false);
         toast.SetActive(true);

@@ -33,11 +33,12 @@ public class PlayAudio : MonoBehaviour
     }
     /// <summary>
     /// Disabling always resets to the playing state, so the next OnEnable shows the pause sprite
-    /// again.
+    /// again and the animation runs.
     /// </summary>
     void OnDisable()
     {
         paused = false;
+        animationController.enabled = true;
         AS.gameObject.GetComponent<AudioController>().paused = false;
     }
     public void OnMouseClicked()

@@ -93,6 +93,7 @@ public void DoSignIn(string s)
             Debug.Log("Received " + request.downloadHandler.text.Length + " characters");
 
         }
+        request.Dispose();
     }
 
 
@@ -141,5 +142,6 @@ public void DoSignIn(string s)
                 Debug.LogError("GoTo Login Screen");
             }
         }
+        request.Dispose();
     }
 }

@@ -62,9 +62,10 @@ public class ProductManager : MonoBehaviour
 
         ProductDescription pd = new ProductDescription();
         // In the structured layout each value sits at a fixed 1-based row, e.g. the product name
-        // at row 2 and the iOS or Android identifier at row 5 or 6; otherwise a label is searched
-        // for.
+        // at row 2, the version at row 4 and the iOS or Android identifier at row 5 or 6;
+        // otherwise a label is searched for.
         pd.product_name = isStructured ? GetValueAt(2) : GetValue("application name");
+        pd.product_version = isStructured ? GetValueAt(4) : GetValue("version");
         pd.product_identifier = isStructured ? (plateform == Plateform.iOS ? GetValueAt(5) : GetValueAt(6)) : GetValue(plateform == Plateform.iOS ? "ios identifier" : "android identifier");
 
         if (isStructured)

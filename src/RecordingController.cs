@@ -301,6 +301,11 @@ public class RecordingController : MonoBehaviour
         // Reads whatever PNG is at the shared path; it throws if the file is missing, so callers
         // wait for the file first.
         byte[] bytes = File.ReadAllBytes(screenShotPath);
+        if (thumbnail.sprite)
+        {
+            Destroy(thumbnail.sprite.texture);
+            Destroy(thumbnail.sprite);
+        }
         Texture2D spriteTexture = new Texture2D(73, 73);
         spriteTexture.LoadImage(bytes);
         thumbnail.sprite = Sprite.Create(spriteTexture, new Rect(spriteTexture.width * 0.25f, spriteTexture.height * 0.25f, spriteTexture.width * 0.5f, spriteTexture.height * 0.35f), new Vector2(0, 0));
@@ -454,6 +459,7 @@ public class RecordingController : MonoBehaviour
 
         // Turn the image into a png byte array
         byte[] bytes = image.EncodeToPNG();
+        Destroy(image);
         // Overwrites any file at the path and returns only after the bytes are written.
         File.WriteAllBytes(path, bytes);
         
@@ -547,7 +553,7 @@ public class RecordingController : MonoBehaviour
             activityContext = jclass.GetStatic<AndroidJavaObject>("currentActivity");
         }
         AndroidJavaClass ajc = new AndroidJavaClass("com.strata.unity.unityplugin.MuxingAudioVideo");
-        // Hands the first mp4 and m4a found in the Everyplay cache, plus the activity, screenshot
+        // Hands the newest mp4 and m4a in the Everyplay cache, plus the activity, screenshot
         // path, the number 8 and the app name, to the plugin's static "muxing" method.
         ajc.CallStatic("muxing", getPath(),getAudioPath(), activityContext,screenShotPath, 8, Application.productName);
 
@@ -584,8 +590,7 @@ public class RecordingController : MonoBehaviour
 }
 
     /// <summary>
-    /// Searches temporaryCachePath/sessions and all its subfolders, and returns the first mp4 in
-    /// the order GetFiles gives; GetFiles throws if the sessions folder does not exist.
+    /// Searches temporaryCachePath/sessions and all its subfolders, and returns the newest mp4.
     /// </summary>
     private string getPath()
     {
@@ -594,7 +599,8 @@ public class RecordingController : MonoBehaviour
         string path = di.FullName;
         var customPath = path + "/sessions";
         DirectoryInfo d = new DirectoryInfo(customPath);
-        FileInfo[] foundFiles = d.GetFiles("*.mp4", SearchOption.AllDirectories);
+        FileInfo[] foundFiles = d.Exists ? d.GetFiles("*.mp4", SearchOption.AllDirectories) : new FileInfo[0];
+        Array.Sort(foundFiles, (a, b) => b.LastWriteTimeUtc.CompareTo(a.LastWriteTimeUtc));
         // Returned unchanged when no mp4 is found.
         string p="abc";
         foreach (FileInfo foundFile in foundFiles)
@@ -619,7 +625,8 @@ public class RecordingController : MonoBehaviour
         string path = di.FullName;
         var customPath = path + "/sessions";
         DirectoryInfo d = new DirectoryInfo(customPath);
-        FileInfo[] foundFiles = d.GetFiles("*.m4a", SearchOption.AllDirectories);
+        FileInfo[] foundFiles = d.Exists ? d.GetFiles("*.m4a", SearchOption.AllDirectories) : new FileInfo[0];
+        Array.Sort(foundFiles, (a, b) => b.LastWriteTimeUtc.CompareTo(a.LastWriteTimeUtc));
         string p = "abc";
         foreach (FileInfo foundFile in foundFiles)
         {
@@ -652,7 +659,7 @@ public class RecordingController : MonoBehaviour
             intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
 
             AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
-            AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", path);
+            AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + path);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
             intentObject.Call<AndroidJavaObject>("setType", "video/*");
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), string.Empty);

@@ -533,7 +533,7 @@ public class TrackablesController : MonoBehaviour {
         {
             customButtonsController.url = response.website;
         }
-        if (response.type == "video")
+        if (response.type == "video" || response.type == "image_gif")
         {
             customButtonsController.url = response.website;
         }

@@ -66,7 +66,7 @@ public class Turkey : MonoBehaviour
 		{
 			if (audioPlayer.isPlaying && GetComponent<AudioMeasure>().PitchValue != 0)
 				Talk();
-			else
+			else if (!anim.GetBool("Taunt"))
 				Idle();
 		}
 	}
@@ -142,8 +142,18 @@ public class Turkey : MonoBehaviour
 		WWW www = new WWW(audioURL);
 		yield return www;
 
+		if (www.error != null)
+		{
+			Debug.LogError("error: " + www.error);
+			www.Dispose();
+			anim.SetBool("HasAudio", false);
+			PlayDefaultAudio();
+			yield break;
+		}
+
 		audioClip = www.GetAudioClip(false, true);
 		audioClip.name = Path.GetFileName(audioURL);
+		www.Dispose();
 
 		PlayAudio(audioClip);
 		SetVisibility(true);
@@ -158,7 +168,8 @@ public class Turkey : MonoBehaviour
 
 	void SetVisibility(bool value)
 	{
-		loadingBar.SetActive(!value);
+		if (loadingBar)
+			loadingBar.SetActive(!value);
 		var r1 = GetComponent<SkinnedMeshRenderer>();
 		var r2 = GetComponentsInChildren<SkinnedMeshRenderer>();
 		if (r1)

@@ -26,6 +26,7 @@ public class UIFade : MonoBehaviour
 	{
 		alpha = 1;
 		GetComponent<Image>().color = imageColor;
+		GetComponentInChildren<Text>().color = textColor;
 	}
 
 	IEnumerator FadeOut()

@@ -49,6 +49,10 @@ namespace Tests
             Assert.False(Enabled(Rec + "Photo"));
             Run("wait 1.1");
             Assert.True(Enabled(Rec + "Photo"));
+            Sprite first = Sprite(Rec + "Thumbnail");
+            Run("click " + Rec + "Photo");
+            Assert.False(first || first.texture);
+            Assert.True(Sprite(Rec + "Thumbnail"));
             Run("click " + Rec + "Flash");
             Assert.Equal(("flash-on", "ON"), (Sprite(Rec + "Flash").name, Text(Rec + "Flash/Text")));
             Run("click " + Rec + "Flash");
@@ -65,14 +69,21 @@ namespace Tests
             Assert.True(Logged(" at 24 fps"));
             Assert.Equal("true", PlayerPrefs.GetString("isHidden"));
             Assert.False(Active(Rec + "Thumbnail"));
+            string old = Path.Combine(Settings.DataFolder, "cache", "sessions", "0");
+            Directory.CreateDirectory(old);
+            foreach (string file in new[] { "screen-0.mp4", "audio-0.m4a" })
+            {
+                File.WriteAllText(Path.Combine(old, file), "old");
+                File.SetLastWriteTimeUtc(Path.Combine(old, file), System.DateTime.UtcNow.AddHours(-1));
+            }
             Run("click " + Rec + "VideoStop");
             Assert.Equal((true, false, true), (Active(Rec + "VideoStart"), Active(Rec + "VideoStop"), Enabled(Rec + "Photo")));
             Assert.Equal("false", PlayerPrefs.GetString("isHidden"));
             Assert.True(Active(Rec + "Thumbnail") && File.Exists(Shot));
             string sessions = Regex.Escape(Path.Combine(Settings.DataFolder, "cache", "sessions"));
-            Assert.Contains(Android, c => Regex.IsMatch(c, @"MuxingAudioVideo\.muxing\(" + sessions + @"/\d+/screen-0\.mp4, " + sessions + @"/\d+/audio-0\.m4a, .+, " + Regex.Escape(Shot) + @", 8, AR Viewer\)"));
+            Assert.Contains(Android, c => Regex.IsMatch(c, @"MuxingAudioVideo\.muxing\(" + sessions + @"/[1-9]\d*/screen-0\.mp4, " + sessions + @"/[1-9]\d*/audio-0\.m4a, .+, " + Regex.Escape(Shot) + @", 8, AR Viewer\)"));
             Run("click " + Rec + "Share", "click " + Rec + "Thumbnail", "click " + Rec + "Everyplay", "click " + Rec + "Edit");
-            Assert.Contains(Android, c => Regex.IsMatch(c, @"^android\.net\.Uri\.parse\(" + sessions + @"/\d+/screen-0\.mp4\)$"));
+            Assert.Contains(Android, c => Regex.IsMatch(c, @"^android\.net\.Uri\.parse\(file://" + sessions + @"/[1-9]\d*/screen-0\.mp4\)$"));
             Assert.Contains("android.content.Intent.setType(video/*)", Android);
             Assert.Contains("android.net.Uri.parse(content://media/internal/images/media)", Android);
             Assert.True(Logged("Everyplay: show") && Logged("Everyplay: play last recording"));
@@ -199,6 +210,11 @@ namespace Tests
             Assert.Equal("Russian", language.CurrentLanguage);
             Run("click Canvas/Settings/Back", "click Canvas/SettingsButton");
             Assert.Equal("English", language.CurrentLanguage);
+            PlayerPrefs.SetString("LANG", "Spa");
+            Run("click Canvas/Settings/Back", "click Canvas/SettingsButton");
+            Assert.Equal("Spanish", language.CurrentLanguage);
+            Assert.True(Active("Canvas/Settings/BackSpanish") && Active("Canvas/Settings/SettingsTextSpanish"));
+            Assert.False(Active("Canvas/Settings/Back"));
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;
@@ -32,6 +33,13 @@ namespace Tests
             Show("audio", J("{'type':'audio','arContentUrl':'" + Wav("b", 5) + "'}"), 1.5f);
             Assert.True(Active("ImageTarget/Audio/Controls"));
             Assert.False(Active("ImageTarget/Audio/WebsiteButton"));
+            Run("wait 5");
+            Assert.False(source.isPlaying);
+            Assert.Equal(2, Debug.Lines.Count(l => l == "Clip is reloading"));
+            Run("click Canvas/BackButton");
+            Show("audio", J("{'type':'audio','arContentUrl':'file:///missing.wav'}"), 1.5f);
+            Assert.False(Active("Canvas/AudioLoader"));
+            Assert.True(Logged("error: Cannot connect to destination host"));
         }
 
         [Theory]
@@ -116,11 +124,14 @@ namespace Tests
             StartScanning();
             Show("image", J("{'type':'image','arContentUrl':'" + Png("i", 40, 20) + "','website':'shop.example/img','location':{'x':50,'y':50,'width':200,'height':100,'cWidth':400,'cheight':400,'angle':90}}"));
             Assert.Contains("ImageTarget/Image: mesh Image texture 40x20 at (-0.13, 0, 0.25) turned (0, 270, 0) scaled (0.05, 0, 0.03)", Screen());
-            Assert.Equal(40, Find("Canvas/ImageView").GetComponent<RawImage>().texture.width);
+            Texture texture = Find("Canvas/ImageView").GetComponent<RawImage>().texture;
+            Assert.Equal(40, texture.width);
+            Assert.Same(texture, Part<Renderer>("ImageTarget/Image").material.mainTexture);
             Assert.True(Active("Canvas/BackButton"));
             Run("hide", "wait 0.1", "click Canvas/ImageWebsiteButton");
             Assert.Equal(new[] { "http://shop.example/img" }, Urls);
             Run("click Canvas/BackButton");
+            Assert.False(texture);
             Show("image", J("{'type':'image','arContentUrl':'" + Png("i", 40, 20) + "'}"));
             Run("hide", "wait 0.1");
             Assert.True(Active("Canvas/ImageView"));
@@ -265,6 +276,11 @@ namespace Tests
             Assert.Equal(website != null, Active(button));
             Run("click " + button);
             Assert.Equal(website == null ? new string[0] : new[] { "http://" + website }, Urls);
+            Run("hide", "wait 0.1", "click " + (website == null ? "Canvas/BackButton" : "Canvas/FullScreenImage/TopPannel/Back"));
+            Assert.False(Active("Canvas/FullScreenImage"));
+            Show("full", J("{'type':'image_full_screen','arContentUrl':'" + Png("j", 30, 30) + "'}"));
+            Assert.Contains(content + ": texture 30x30", Screen());
+            Assert.False(Active("Canvas/FullScreenImage/TopPannel"));
         }
     }
 }

@@ -104,10 +104,12 @@ namespace Tests
             Assert.False(Active("ImageTarget/CustomButton/Square"));
         }
 
-        [Fact]
-        public void CustomButtonMetaAddsTheCustomButtonToTheModel()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void CustomButtonMetaAddsTheCustomButtonToTheModelOrAnimatedImage(bool gif)
         {
-            Scan("\"type\":\"3d\",\"model\":\"globe\",\"website\":\"shop.example/globe\",\"custom_button_meta\":{\"text\":\"Buy\",\"bg_color\":\"#00FF00\",\"text_color\":\"#000000\",\"shape\":\"square\"}");
+            Scan((gif ? "\"type\":\"image_gif\",\"arContentUrl\":\"" + Video("g") + "\"" : "\"type\":\"3d\",\"model\":\"globe\"") + ",\"website\":\"shop.example/globe\",\"custom_button_meta\":{\"text\":\"Buy\",\"bg_color\":\"#00FF00\",\"text_color\":\"#000000\",\"shape\":\"square\"}");
             Assert.True(Active("ImageTarget/CustomButton/Square"));
             Run("tap ImageTarget/CustomButton");
             Assert.Equal(new[] { "http://shop.example/globe" }, Urls);
@@ -233,13 +235,26 @@ namespace Tests
         }
 
         [Fact]
-        public void TurkeyTauntsWhenIdle()
+        public void TurkeyWithAnUnreachableAudioPlaysItsDefault()
         {
-            Model("turkey");
+            Scan("\"type\":\"3d\",\"model\":\"turkey\",\"audio\":\"file:///missing.wav\"", 0.5f);
+            Assert.Contains("; sound gobble playing", Line(Models + "Turkey"));
+            Assert.DoesNotContain("HasAudio", Line(Models + "Turkey"));
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TurkeyTauntsWhenIdle(bool givenAudio)
+        {
+            if (givenAudio)
+                Scan("\"type\":\"3d\",\"model\":\"turkey\",\"audio\":\"" + Wav("gobble", 1) + "\"");
+            else
+                Model("turkey");
             Animator turkey = Part<Animator>(Models + "Turkey");
             Run("wait 18");
             Assert.False(turkey.GetBool("Taunt"));
-            Run("wait 2");
+            Run(givenAudio ? "wait 3" : "wait 2");
             Assert.True(turkey.GetBool("Taunt"));
             Run("wait 5.3");
             Assert.False(turkey.GetBool("Taunt"));
@@ -343,6 +358,9 @@ namespace Tests
             Assert.Equal(toast.color.a, Part<Text>("Canvas/MessageBox/Toast/Text").color.a, 3);
             Run("wait 1");
             Assert.False(Active("Canvas/MessageBox/Toast"));
+            Run("hide");
+            Show("t", "{\"type\":\"3d\"}", 0.1f);
+            Assert.Equal(1f, Part<Text>("Canvas/MessageBox/Toast/Text").color.a);
         }
 
         [Theory]

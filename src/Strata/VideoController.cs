@@ -108,6 +108,7 @@ namespace Strata
             }
             yield return new WaitForSeconds(1f);
             attachedPlayer.url = url;
+            attachedPlayer.Prepare();
 
             while (!attachedPlayer.isPrepared)
             {

@@ -195,6 +195,8 @@ namespace UnityEngine
 
         internal IEnumerable<GameObject> Visible(bool includeInactive)
         {
+            if (!includeInactive && !activeInHierarchy)
+                yield break;
             yield return this;
             foreach (Transform child in transform.children.ToList())
                 if (includeInactive || child.gameObject.activeSelf)

@@ -1,4 +1,4 @@
-// Plain stand-in for the Unity engine: a VideoPlayer that checks its url can be read and keeps time on the game clock.
+// Plain stand-in for the Unity engine: a VideoPlayer that, once asked to prepare or play, checks its url can be read on the next frame and keeps time on the game clock.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,11 +33,6 @@ namespace UnityEngine.Video
                     Stop();
                 }
                 source = value;
-                Hook();
-                if (!pending.Contains(this))
-                {
-                    pending.Add(this);
-                }
             }
         }
 
@@ -95,8 +90,11 @@ namespace UnityEngine.Video
 
         public void Prepare()
         {
-            pending.Remove(this);
-            Check();
+            Hook();
+            if (!pending.Contains(this))
+            {
+                pending.Add(this);
+            }
         }
 
         public void Play()
