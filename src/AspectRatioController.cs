@@ -18,8 +18,8 @@ public class AspectRatioController : MonoBehaviour
 	private float scaleY;
 	private float defaultWidthPlane = 0.101f;
 	private float defaultHeightPlane = 0.0565f;
-	private float defaultWidthRawImage = 3840L;
-	private float defaultHeightRawImage = 2160L;
+	private float defaultWidthRawImage = 3840f;
+	private float defaultHeightRawImage = 2160f;
 	private float scaleZ = 0.0001f;
 
 	public void setScale (bool isOffTrigger)

@@ -62,7 +62,7 @@ public class ImageController : MonoBehaviour
             // setRotation.
             if (SimpleCloudHandler.jsonResponse.location.angle != 0.0)
             {
-                float angle = (float)SimpleCloudHandler.jsonResponse.location.angle;
+                float angle = SimpleCloudHandler.jsonResponse.location.angle;
                 GetComponent<RotationController>().setRotation(transform, angle);
             }
 

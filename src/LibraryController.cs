@@ -25,7 +25,7 @@ public class LibraryController : MonoBehaviour
         childs.Clear();
         for (int i = 0; i < gallery.Count; i++)
         {
-            GameObject myImagePrefab = Instantiate(ImagePrefab, ImagePrefab.transform.position, Quaternion.identity) as GameObject;
+            GameObject myImagePrefab = Instantiate(ImagePrefab, ImagePrefab.transform.position, Quaternion.identity);
             myImagePrefab.transform.SetParent(Content);
             myImagePrefab.transform.localScale = new Vector3(1, 1, 1);
             Debug.Log("On Enable: "+gallery[i]);

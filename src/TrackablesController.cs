@@ -328,7 +328,7 @@ public class TrackablesController : MonoBehaviour {
         RectTransform Panel = GameObject.Find("Canvas").GetComponent<RectTransform>();
         if (!galleryExists)
         {
-            GameObject CurrentGalleryGO = Instantiate(galleryPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject CurrentGalleryGO = Instantiate(galleryPrefab, Vector3.zero, Quaternion.identity);
             CurrentGalleryGO.transform.SetParent(Panel);
             CurrentGalleryGO.GetComponent<RectTransform>().localScale = Vector3.one;
             CurrentGalleryGO.GetComponent<RectTransform>().localPosition = Vector3.zero;

@@ -67,7 +67,7 @@ public class TutorialController : MonoBehaviour
         try {
 			if(GoogleAnalyticsV4.instance)
 				// Category, Action, Label, Value
-				GoogleAnalyticsV4.instance.LogEvent("UI", "Press", "Online Trigger Gallery", (long)(int)Time.time);
+				GoogleAnalyticsV4.instance.LogEvent("UI", "Press", "Online Trigger Gallery", (int)Time.time);
 
 			UnityEngine.Analytics.Analytics.CustomEvent("UIPress", new Dictionary<string, object> {
 				{ "button", "Online Trigger Gallery"},

@@ -138,7 +138,7 @@ namespace Strata
 
             if (SimpleCloudHandler.jsonResponse.location.angle != 0)
             {
-                float rotationAngle = (float)SimpleCloudHandler.jsonResponse.location.angle;
+                float rotationAngle = SimpleCloudHandler.jsonResponse.location.angle;
                 this.GetComponent<RotationController>().setRotation(this.transform, rotationAngle);
             }
 
