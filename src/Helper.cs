@@ -9,11 +9,10 @@ public class Helper : MonoBehaviour
 {
     public void SendMail(string emailID)
     {
-        string email = emailID;
         string subject = MyEscapeURL("Issue Report");
         string body = MyEscapeURL("\n\n________\n\nApp Name: " + Application.productName + "\n\nApp Version: " + Application.version + "\n\nDevice Model: " + SystemInfo.deviceModel + "\n\nDevice OS: " + SystemInfo.operatingSystem + "\n\n________");
         print(body);
-        Application.OpenURL("mailto:" + email + "?subject=" + subject + "&body=" + body);
+        Application.OpenURL("mailto:" + emailID + "?subject=" + subject + "&body=" + body);
     }
 
     private string MyEscapeURL(string url)

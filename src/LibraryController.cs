@@ -37,8 +37,7 @@ public class LibraryController : MonoBehaviour
     void OnDisable()
     {
         ImageItem.isImageLoaded = false;
-        Vector3 v3 = new Vector3(0, 0, 0);
-        ImagePrefab.transform.localPosition = v3;
+        ImagePrefab.transform.localPosition = Vector3.zero;
         ImagePrefab.SetActive(true);
         for (int i = 0; i < childs.Count; i++)
         {

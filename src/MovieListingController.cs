@@ -23,8 +23,8 @@ public class MovieListingController : MonoBehaviour {
 
         GetRating();
         GetTomatoMeterValue();
-        ticket.SetActive(string.IsNullOrEmpty(ticketsURL) ? false : true);
-        review.SetActive(string.IsNullOrEmpty(rottenURL) ? false : true);
+        ticket.SetActive(!string.IsNullOrEmpty(ticketsURL));
+        review.SetActive(!string.IsNullOrEmpty(rottenURL));
     }
 
     public void GetRating()

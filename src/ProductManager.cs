@@ -147,8 +147,7 @@ public class ProductManager : MonoBehaviour
 
             if (row.Contains(key.ToLower()))
             {
-                int index = i;
-                string result = GetValueAt(index + 1);
+                string result = GetValueAt(i + 1);
                 string shown = key.ToLower().Contains("secret") ? "****" : result;
                 if (ouputLogs) Debug.Log("[Key: " + key + " | Value: " + shown + " ]");
                 return result;

@@ -160,8 +160,6 @@ public class RecordingController : MonoBehaviour
 
 
 
-        thumb = new Texture2D(100, 100);
-        // The field ends up referencing Everyplay's texture, not the one created just above it.
         thumb = texture;
 
     }

@@ -335,8 +335,7 @@ public class TrackablesController : MonoBehaviour {
             CurrentGalleryGO.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
             CurrentGalleryGO.GetComponent<RectTransform>().sizeDelta = Vector2.zero;
 
-            GalleryManager Temp = CurrentGalleryGO.GetComponent<GalleryManager>();
-            Temp.Add(response);
+            CurrentGalleryGO.GetComponent<GalleryManager>().Add(response);
             if (response.website != null)
             {
                 fullScreenImageController.TopPannel.transform.GetChild(1).GetChild(0).gameObject.GetComponent<WebsiteButtonController>().url = response.website;
@@ -1454,11 +1453,10 @@ public class TrackablesController : MonoBehaviour {
 
     public void InitializeLocalFullScreenVideo(string url)
     {
-        JsonResponse response = null;
         DisableRecordingControls();
         DisableMinimizedRecordingControls();
         videoController.ClipURL = url;
-        Utility.setScaleAndPositionValues(response, videoController.gameObject);
+        Utility.setScaleAndPositionValues(null, videoController.gameObject);
         videoController.gameObject.SetActive(true);
 
         

@@ -36,9 +36,8 @@ public class VersionUpdater : MonoBehaviour
 
 	IEnumerator GetProductOnAppstore()
 	{
-		string url = "";
 		bool isNewVersionAvailable = false;
-		url = "http://version-check.example/html/vchecker/?bundle=";
+		string url = "http://version-check.example/html/vchecker/?bundle=";
         Debug.LogError("url: "+url);
         
 		using (UnityWebRequest www = UnityWebRequest.Get(url + Application.identifier))
@@ -58,11 +57,9 @@ public class VersionUpdater : MonoBehaviour
 					var version = www.downloadHandler.text;
 						                    Debug.LogError(version);
 
-					string webVersion = string.Empty;
-					webVersion = version;
 					string runningVersion = Application.version;
 
-					var w = webVersion.Split('.');
+					var w = version.Split('.');
 					var r = runningVersion.Split('.');
 					if(r.Length == w.Length)
 					{
