@@ -27,7 +27,7 @@ public class LibraryController : MonoBehaviour
         {
             GameObject myImagePrefab = Instantiate(ImagePrefab, ImagePrefab.transform.position, Quaternion.identity);
             myImagePrefab.transform.SetParent(Content);
-            myImagePrefab.transform.localScale = new Vector3(1, 1, 1);
+            myImagePrefab.transform.localScale = Vector3.one;
             Debug.Log("On Enable: "+gallery[i]);
             myImagePrefab.GetComponent<ImageItem>().ShowImage(gallery[i]);
             childs.Add(myImagePrefab);

@@ -81,8 +81,8 @@ public class RecordingController : MonoBehaviour
             // Crops a window starting at 25% of width and height, 50% wide and 35% tall; for a
             // 1080x1920 image that is x=270, y=480, w=540, h=672, with the pivot at the
             // bottom-left.
-            thumbnail.sprite = Sprite.Create(spriteTexture, new Rect(spriteTexture.width * 0.25f, spriteTexture.height * 0.25f, spriteTexture.width * 0.5f, spriteTexture.height * 0.35f), new Vector2(0, 0));
-            thumbnail.rectTransform.localEulerAngles = new Vector3(0, 0, 0);
+            thumbnail.sprite = Sprite.Create(spriteTexture, new Rect(spriteTexture.width * 0.25f, spriteTexture.height * 0.25f, spriteTexture.width * 0.5f, spriteTexture.height * 0.35f), Vector2.zero);
+            thumbnail.rectTransform.localEulerAngles = Vector3.zero;
             thumbnail.gameObject.SetActive(true);
             
         }
@@ -306,8 +306,8 @@ public class RecordingController : MonoBehaviour
         }
         Texture2D spriteTexture = new Texture2D(73, 73);
         spriteTexture.LoadImage(bytes);
-        thumbnail.sprite = Sprite.Create(spriteTexture, new Rect(spriteTexture.width * 0.25f, spriteTexture.height * 0.25f, spriteTexture.width * 0.5f, spriteTexture.height * 0.35f), new Vector2(0, 0));
-        thumbnail.rectTransform.localEulerAngles = new Vector3(0, 0, 0);
+        thumbnail.sprite = Sprite.Create(spriteTexture, new Rect(spriteTexture.width * 0.25f, spriteTexture.height * 0.25f, spriteTexture.width * 0.5f, spriteTexture.height * 0.35f), Vector2.zero);
+        thumbnail.rectTransform.localEulerAngles = Vector3.zero;
         Debug.Log("pic vector" + thumbnail.rectTransform.localEulerAngles.ToString("F4"));
         thumbnail.gameObject.SetActive(true);
         Debug.Log("pic vector" + thumbnail.rectTransform.localEulerAngles.ToString("F4"));
