@@ -54,20 +54,20 @@ public class AspectRatioController : MonoBehaviour
 	{
 		Utility.DisableMeshRenderer (true, gameObject);
 
-		CanvasScaler c1 = canvasScaler.GetComponent<CanvasScaler> ();
+		CanvasScaler scaler = canvasScaler.GetComponent<CanvasScaler> ();
 
 		var referenceResolutionX = 0.0f;
 		var referenceResolutionY = 0.0f;
 
 		if(width > height)
 		{
-			referenceResolutionX = c1.referenceResolution.x;
-			referenceResolutionY = c1.referenceResolution.y;
+			referenceResolutionX = scaler.referenceResolution.x;
+			referenceResolutionY = scaler.referenceResolution.y;
 		}
 		else
 		{
-			referenceResolutionX = c1.referenceResolution.y;
-			referenceResolutionY = c1.referenceResolution.x;
+			referenceResolutionX = scaler.referenceResolution.y;
+			referenceResolutionY = scaler.referenceResolution.x;
 		}
 
 		var scaleX = referenceResolutionX / width;

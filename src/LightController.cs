@@ -9,7 +9,7 @@ using UnityEngine;
 
 public class LightController : MonoBehaviour {
 
-    private GameObject lumiSPASpund;
+    private GameObject lumispaSound;
     public static bool _trackerfound = false;
     public GameObject lightObjects;
     public GameObject colliderObject;
@@ -17,19 +17,19 @@ public class LightController : MonoBehaviour {
     public Animator animControllerLight;
     public Animator bottomLightAnim;
 
-	private AudioSource limiAS;
+	private AudioSource lumispaAudio;
     public static bool _deviceTracked = true;
 
     void Start()
     {
         Debug.Log("Light Controller Started");
-        // The sound source is optional; if the named object is missing, limiAS stays null and
-        // every audio call is skipped.
-        lumiSPASpund = GameObject.Find("LumispaSound");
-        if (lumiSPASpund != null)
+        // The sound source is optional; if the named object is missing, lumispaAudio stays null
+        // and every audio call is skipped.
+        lumispaSound = GameObject.Find("LumispaSound");
+        if (lumispaSound != null)
         {
-            limiAS = lumiSPASpund.GetComponent<AudioSource>();
-            print(limiAS);
+            lumispaAudio = lumispaSound.GetComponent<AudioSource>();
+            print(lumispaAudio);
         }
         lightObjects.SetActive(false);
         animController.Stop();
@@ -46,9 +46,9 @@ public class LightController : MonoBehaviour {
 
     void DisableModelAnimationAndSound()
     {
-        if (limiAS)
+        if (lumispaAudio)
         {
-            limiAS.Stop();
+            lumispaAudio.Stop();
         }
 
         lightObjects.SetActive(false);
@@ -77,17 +77,17 @@ public class LightController : MonoBehaviour {
         if (lightObjects.activeSelf){
 			lightObjects.SetActive(false);
 			animController.Stop();
-			if (limiAS)
+			if (lumispaAudio)
 			{
-				limiAS.Stop();
+				lumispaAudio.Stop();
 			}
 		}
 		else
 		{
-			if (limiAS)
+			if (lumispaAudio)
             {
-                Debug.LogError("limiAS is not null");
-                limiAS.Play();
+                Debug.LogError("lumispaAudio is not null");
+                lumispaAudio.Play();
             }
 
 			if (lightObjects)

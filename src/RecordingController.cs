@@ -47,7 +47,7 @@ public class RecordingController : MonoBehaviour
     private string screenShotPath;
    
     public static bool _openGallerybool;
-    private Button flashButton1;
+    private Button pressedFlashButton;
     
     private Texture2D thumb;
     
@@ -315,7 +315,7 @@ public class RecordingController : MonoBehaviour
 
     public void FlashButton(Button b)
     {
-        flashButton1 = b;
+        pressedFlashButton = b;
         // The state is read from the current sprite's name; a sprite with any other name leaves
         // the button unchanged.
         if (b.GetComponent<Image>().sprite.name == "flash-off")
@@ -336,7 +336,7 @@ public class RecordingController : MonoBehaviour
 
     }
 
-    IEnumerator StartDelayinResording()
+    IEnumerator StartDelayInRecording()
     {
 
         // Waits 0.4 s, then starts the face-cam session before recording, so recording begins
@@ -407,7 +407,7 @@ public class RecordingController : MonoBehaviour
         Everyplay.SetTargetFPS(24);
      
       
-        StartCoroutine(StartDelayinResording());
+        StartCoroutine(StartDelayInRecording());
        
 
     }

@@ -1318,7 +1318,7 @@ public class TrackablesController : MonoBehaviour {
 
     void EnableYoutubeFull(JsonResponse response)
     {
-        InitializeYoutTubeFullscreen(response);
+        InitializeYouTubeFullscreen(response);
     }
 
     private void InitializeVideo(JsonResponse response)
@@ -1440,7 +1440,7 @@ public class TrackablesController : MonoBehaviour {
 
     }
 
-    private void InitializeYoutTubeFullscreen(JsonResponse response)
+    private void InitializeYouTubeFullscreen(JsonResponse response)
     {
         youtubePlayer.youtubeUrl = response.arContentUrl;
         youtubePlayer.showPlayerControls = true;

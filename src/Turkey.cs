@@ -170,20 +170,20 @@ public class Turkey : MonoBehaviour
 	{
 		if (loadingBar)
 			loadingBar.SetActive(!value);
-		var r1 = GetComponent<SkinnedMeshRenderer>();
-		var r2 = GetComponentsInChildren<SkinnedMeshRenderer>();
-		if (r1)
-			r1.enabled = value;
-		if (r2.Length > 0)
-			foreach (var r in r2)
+		var skinnedRenderer = GetComponent<SkinnedMeshRenderer>();
+		var childSkinnedRenderers = GetComponentsInChildren<SkinnedMeshRenderer>();
+		if (skinnedRenderer)
+			skinnedRenderer.enabled = value;
+		if (childSkinnedRenderers.Length > 0)
+			foreach (var r in childSkinnedRenderers)
 				if (r)
 					r.enabled = value;
-		var m1 = GetComponent<MeshRenderer>();
-		var m2 = GetComponentsInChildren<MeshRenderer>();
-		if (m1)
-			m1.enabled = value;
-		if (m2.Length > 0)
-			foreach (var m in m2)
+		var meshRenderer = GetComponent<MeshRenderer>();
+		var childMeshRenderers = GetComponentsInChildren<MeshRenderer>();
+		if (meshRenderer)
+			meshRenderer.enabled = value;
+		if (childMeshRenderers.Length > 0)
+			foreach (var m in childMeshRenderers)
 				if (m)
 					m.enabled = value;
 	}
