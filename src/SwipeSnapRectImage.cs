@@ -6,6 +6,7 @@ public class SwipeSnapRectImage : MonoBehaviour
 {
     public Image ImageSprite;
     public Text Caption;
+    private Texture2D texture;
 
     public void ShowImage(string url, string caption)
     {
@@ -27,12 +28,19 @@ public class SwipeSnapRectImage : MonoBehaviour
 
         if (www.error == null)
         {
-            Texture2D texture = www.texture;
+            texture = www.texture;
             ImageSprite.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100);
         }
         else
         {
             Debug.Log("error: " + www.error);
         }
+        www.Dispose();
+    }
+
+    void OnDestroy()
+    {
+        Destroy(ImageSprite.sprite);
+        Destroy(texture);
     }
 }
